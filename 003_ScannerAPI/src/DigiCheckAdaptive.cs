@@ -124,7 +124,7 @@ namespace AlmeRia
                     docproc.iImgCarSetupFilePath = imageini;
                     docproc.iRdrFontLoadPath = readerini;
                     var rc = docproc.GoReadyToProcess();
-                    if (rc != DpError.NoError)
+                    if (rc != DpError.Success)
                     {
                         ClsLogging.writefile("Error when trying to GoReadyToProcess: {0}" + rc.ToString(), ClsLogging.LogType.DigiCheckAdaptive_Process);
                         Log("Error when trying to GoReadyToProcess: {0}", rc);
@@ -423,7 +423,7 @@ namespace AlmeRia
                 }
                 else
                 {
-                    docproc.FlowStart(FlowMode.FM_NORMAL);
+                    docproc.FlowStart(FlowMode.AutoFeed);
                     ClsLogging.writefile("Device State: {0}" + docproc.Handle.DeviceState.ToString(), ClsLogging.LogType.DigiCheckAdaptive_Process);
                 }
             }

@@ -955,7 +955,7 @@ namespace libdocprocsharp
 			set 
 			{
 				var encoding = new System.Text.ASCIIEncoding();
-				Interop.setDPrRdr1CodeLine((IntPtr) Handle, encoding.GetString(value));
+				Interop.setDPrDoubleDocAdcs((IntPtr) Handle, encoding.GetString(value), (uint) value.Length);
 			}
 		
 		}

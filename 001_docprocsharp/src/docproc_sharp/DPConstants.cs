@@ -29,7 +29,8 @@ namespace libdocprocsharp
                 {
                         AutoFeed = 0,
                         SingleFeed = 1,
-                        UNKNOWNETC = 2
+                        UNKNOWNETC = 2,
+                        fmSidelining = 3
                 }
 		public enum DpMethods : int
 		{

@@ -169,7 +169,7 @@ namespace AlmeRia
                         docproc.iImgCarSetupFilePath = imageini;
                         docproc.iRdrFontLoadPath = readerini;
                         var result = docproc.GoReadyToProcess();
-                        if (result != DpError.discSuccess)
+                        if (result != DpError.Success)
                         {
                             ClsLogging.writefile("Error when trying to GoReadyToProcess: {0}" + result, ClsLogging.LogType.DigiCheckAdaptive_Process);
                             this.Log("Error when trying to GoReadyToProcess: {0}", result);
