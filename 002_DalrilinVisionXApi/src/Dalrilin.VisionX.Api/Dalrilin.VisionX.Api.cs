@@ -731,6 +731,7 @@ namespace Eldalix.VisionAPI
         VisionXA4 = 4,
         Reserved = 5,
         VisionNext = 6,
+        MyVisionX = 7,
     };
 
     public enum DeviceEngine
@@ -840,6 +841,7 @@ namespace Eldalix.VisionAPI
     {
         HopperFeed = 0,
         DropFeed = 1,
+        TwoPats = 2,
     }
 
     public enum EdgeAlignment

@@ -24,6 +24,11 @@ namespace Eldalix.VisionAPI
 
         #endregion Imported Functions
 
+        #region Public Constants
+        public const int TRUE = 1;
+        public const int FALSE = 0;
+        #endregion Public Constants
+
         #region Private Data Fields
         private string APIDLL = "VisionAPI";
         private IntPtr hmod_priv = IntPtr.Zero;

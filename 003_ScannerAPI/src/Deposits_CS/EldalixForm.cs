@@ -441,10 +441,10 @@ namespace AlmeRia
                 num = this.visionAPIDotNetControl1.VxApiSetDeviceParameters(deviceid, deviceParameters1);
                 if (num == 1)
                 {
-                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontBinary, IqaTest.CheckIfPartialBlackFrame, IqaParameter.IqaParam_NA, 1);
-                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontBinary, IqaTest.SkewAngle, IqaParameter.IqaParam_NA, 1);
-                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontBinary, IqaTest.SkewAngle, IqaParameter.IqaParam_Threshold, 80);
-                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontBinary, IqaTest.SkewAngle, IqaParameter.IqaParam_Threshold2, 50);
+                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontImage2, IqaTest.CheckIfPartialBlackFrame, IqaParameter.IqaParam_NA, 1);
+                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontImage2, IqaTest.SkewAngle, IqaParameter.IqaParam_NA, 1);
+                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontImage2, IqaTest.SkewAngle, IqaParameter.IqaParam_Threshold, 80);
+                    num = this.visionAPIDotNetControl1.VxApiSetIqaParameter(deviceid, IqaImage.FrontImage2, IqaTest.SkewAngle, IqaParameter.IqaParam_Threshold2, 50);
                     this.visionAPIDotNetControl1.VxApiOnline(deviceid);
 
                     ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);
@@ -480,8 +480,8 @@ namespace AlmeRia
             ClsLogging.writefile("MaxDPM: " + Convert.ToString(visionAPIDotNetControl1.VxApiGetMaxDPM(deviceid)),ClsLogging.LogType.Eldalix_Process);
             if (CurrentDeviceType == DeviceType.MyVisionX)
             {
-                string data = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.Printer);
-                string inkjet = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.Inkjet);
+                string data = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.PrinterType);
+                string inkjet = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.SmartJet);
                 if ((int.Parse(data) == 2) && bool.Parse(inkjet))
                 {
                     currentPrinterType = VnType.Agp14;
@@ -497,7 +497,7 @@ namespace AlmeRia
             }
             else
             {
-                string data = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.Printer);
+                string data = visionAPIDotNetControl1.VxApiGetDeviceFeature(1, DeviceFeature.PrinterType);
                 if ((int.Parse(data) == 2))
                 {
                     currentPrinterType = VnType.Agp4;
@@ -626,8 +626,8 @@ namespace AlmeRia
                     stream.Write(RearImage2byteArray, 0, RearImage2byteArray.Length);                  
                 }
             }
-            IqaResult theResult = visionAPIDotNetControl1.VxApiGetIqaResults(deviceid, e.Images.DocNumber, IqaImage.FrontBinary, IqaTest.SkewAngle);
-            int value = visionAPIDotNetControl1.VxApiGetIqaValues(deviceid, e.Images.DocNumber, IqaImage.FrontBinary, IqaValueType.StdDevAngleAllDocs);
+            IqaResult theResult = visionAPIDotNetControl1.VxApiGetIqaResults(deviceid, e.Images.DocNumber, IqaImage.FrontImage2, IqaTest.SkewAngle);
+            int value = visionAPIDotNetControl1.VxApiGetIqaValues(deviceid, e.Images.DocNumber, IqaImage.FrontImage2, IqaValueType.StdDevAngleAllDocs);
             // need to dispose of the images after being used.
             try
             {
@@ -889,26 +889,26 @@ namespace AlmeRia
             // 
             // imageProperties1
             // 
-            this.imageProperties1.Format = Eldalix.VisionAPI.ImageFormat.Gray8;
-            this.imageProperties1.Resolution = ImageResolution.Image300;
+            this.imageProperties1.Format = Eldalix.VisionAPI.ImageFormat.FormatJpeg;
+            this.imageProperties1.Resolution = ImageResolution.Resolution300;
             this.imageProperties1.Threshold = 5;
             // 
             // imageProperties2
             // 
-            this.imageProperties2.Format = Eldalix.VisionAPI.ImageFormat.Binary;
-            this.imageProperties2.Resolution = ImageResolution.Image300;
+            this.imageProperties2.Format = Eldalix.VisionAPI.ImageFormat.FormatGroup4;
+            this.imageProperties2.Resolution = ImageResolution.Resolution300;
             this.imageProperties2.Threshold = 75;
             // 
             // imageProperties3
             // 
-            this.imageProperties3.Format = Eldalix.VisionAPI.ImageFormat.Gray8;
-            this.imageProperties3.Resolution = ImageResolution.Image300;
+            this.imageProperties3.Format = Eldalix.VisionAPI.ImageFormat.FormatJpeg;
+            this.imageProperties3.Resolution = ImageResolution.Resolution300;
             this.imageProperties3.Threshold = 5;
             // 
             // imageProperties4
             // 
-            this.imageProperties4.Format = Eldalix.VisionAPI.ImageFormat.Binary;
-            this.imageProperties4.Resolution = ImageResolution.Image300;
+            this.imageProperties4.Format = Eldalix.VisionAPI.ImageFormat.FormatGroup4;
+            this.imageProperties4.Resolution = ImageResolution.Resolution300;
             this.imageProperties4.Threshold = 75;
             // 
             // snippetProperties1
