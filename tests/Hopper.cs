@@ -9,18 +9,24 @@ namespace Tests
     public class Hopper : IDisposable
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "hopper-" + Guid.NewGuid().ToString("N"));
+        private int count;
 
         public Hopper(params string[] codelines)
         {
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("SCANNER_HOPPER", Folder);
-            for (int i = 0; i < codelines.Length; i++)
-            {
-                string name = Path.Combine(Folder, "doc" + i);
-                File.WriteAllText(name + ".micr.txt", codelines[i] + "\n");
-                File.WriteAllBytes(name + ".front.png", Image(Color.White, i));
-                File.WriteAllBytes(name + ".rear.png", Image(Color.LightGray, i));
-            }
+            foreach (string codeline in codelines)
+                Add(codeline);
+        }
+
+        // Adds a document: its codeline and front and rear images, each document's a little wider
+        public void Add(string codeline)
+        {
+            string name = Path.Combine(Folder, "doc" + count);
+            File.WriteAllText(name + ".micr.txt", codeline + "\n");
+            File.WriteAllBytes(name + ".front.png", Image(Color.White, count));
+            File.WriteAllBytes(name + ".rear.png", Image(Color.LightGray, count));
+            count++;
         }
 
         public static byte[] Image(Color color, int mark)

@@ -61,7 +61,7 @@ namespace AlmeRia
                         }
                     }
                     string strNewTextToReplace = "strImprintCR=" + InputParameter.EndorsementString;
-                    File.WriteAllText(CONFIG_FILE = Path.Combine(AssemblyPath, "CrScan.ini"), Resource.CrScan.Replace(strExistingTextToReplace, strNewTextToReplace));
+                    File.WriteAllText(CONFIG_FILE = Path.Combine(AssemblyPath, "CrScan.ini"), File.ReadAllText(IniFile).Replace(strExistingTextToReplace, strNewTextToReplace));
 
                     CheckStatus(Csd.ProbeEx());
 

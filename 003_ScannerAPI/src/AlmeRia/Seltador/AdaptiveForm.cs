@@ -221,6 +221,7 @@ namespace AlmeRia
                         objChequeScannedImage = new chequeScannedImageList();
                         lstchequeScannedImageList = new List<chequeScannedImageList>();
                         lstMicr = new List<string>();
+                        CurrentChequeCount = 1;
                     });
 
                     docproc.Warning += delegate (IntPtr d) {
