@@ -99,6 +99,36 @@ namespace Tests
         }
 
         [Fact]
+        public void EldalixPostsEachChequeAndPrintsItsEndorsement()
+        {
+            using (var hopper = new Hopper("C121<A343<", "C565<A787<"))
+            using (new Programs(hopper))
+            {
+                Assert.Equal(200, Programs.Post(Json("Eldalix", "E1", ",\"IsEndorsementRequired\":true,\"EndorsementPrefix\":\"EP\",\"EndorsementCounter\":41")));
+                var requests = Programs.Requests();
+                Assert.Equal(2, requests.Length);
+                AssertCheque(requests[0], "C121<A343<", 1, 120);
+                AssertCheque(requests[1], "C565<A787<", 2, 130);
+                Assert.Equal("00", (string)requests[1]["message"]["statusCode"]);
+                Assert.StartsWith("EP-000042\n", File.ReadAllText(Path.Combine(hopper.Folder, "pocket1", "doc0.print.txt")));
+                Assert.StartsWith("EP-000043\n", File.ReadAllText(Path.Combine(hopper.Folder, "pocket1", "doc1.print.txt")));
+            }
+        }
+
+        [Fact]
+        public void EldalixWithAnEmptyHopperGivesUpAndPostsTheFailedStatus()
+        {
+            using (var hopper = new Hopper())
+            using (new Programs(hopper))
+            {
+                Assert.Equal(200, Programs.Post(Json("Eldalix", "E2")));
+                var message = Programs.Requests().Single()["message"];
+                Assert.Empty(message["chequeScannedImageList"]);
+                Assert.Equal("99", (string)message["statusCode"]);
+            }
+        }
+
+        [Fact]
         public void AnUnknownScannerIsRefused()
         {
             using (var hopper = new Hopper())

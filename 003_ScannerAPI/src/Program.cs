@@ -65,6 +65,9 @@ namespace AlmeRia
                     case "CanonCR120":
                         scanners.ScannerCanonCR120(body);
                         break;
+                    case "Eldalix":
+                        scanners.ScannerEldalix(body);
+                        break;
                     default:
                         status = 400;
                         answer = "Unknown scanner: " + (string)request["ScannerInfo"];

@@ -407,6 +407,93 @@ namespace AlmeRia
         }
 
         #endregion Canon CR120
+
+        #region Eldalix
+
+        public void ScannerEldalix(string objScannerReq)
+        {
+            // Eldalix VisionX
+            EldalixDetails.lstEldalixDetails = null;
+            Root LoginRoot = new Root();
+            requestMessage reqmsg = new requestMessage();
+            message msg = new message();
+            ClsLogging.writefile("ScannerEldalix method started", ClsLogging.LogType.Eldalix_Process);
+
+            try
+            {
+                // the form connects, scans and closes itself when the scanner disconnects
+                System.Windows.Forms.Application.Run(new EldalixForm());
+
+                List<chequeScannedImageList> InScannedImgLst = new List<chequeScannedImageList>();
+                foreach (InstrumentDetailsEldalix cheque in EldalixDetails.lstEldalixDetails ?? new List<InstrumentDetailsEldalix>())
+                {
+                    InScannedImgLst.Add(new chequeScannedImageList { micr = cheque.micr, frontImage = cheque.frontImage, backImage = cheque.backImage, serialNo = InScannedImgLst.Count + 1 });
+                }
+                ClsLogging.writefile("Total chq scanned are " + Convert.ToString(InScannedImgLst.Count), ClsLogging.LogType.Eldalix_Process);
+
+                // API Call: one request per cheque, the last with the success status; no cheque, the failed status
+                ClsLogging.writefile("Api call start", ClsLogging.LogType.Eldalix_Process);
+                int curCount = 1;
+                foreach (var image in InScannedImgLst.DefaultIfEmpty())
+                {
+                    msg.screenType = InputParameter.screenType;
+                    msg.scanType = InputParameter.scanType;
+                    msg.selectedImageType = InputParameter.selectedImageType;
+                    msg.isRescanned = Convert.ToBoolean(InputParameter.rescanned);
+                    msg.rescanned = Convert.ToBoolean(InputParameter.rescanned);
+                    msg.uniqueReferenceNo = InputParameter.uniqueReferenceNo;
+                    msg.chequeScannedImageList = new List<chequeScannedImageList>();
+
+                    if (image == null)
+                    {
+                        msg.statusCode = ClsConstant.FailedStatusCode;
+                        msg.statusDescription = ClsConstant.FailedStatusDesc;
+                    }
+                    else
+                    {
+                        msg.endorsmentText = InputParameter.IsEndorsementRequired ? InputParameter.EndorsementPrefix + "-" + InputParameter.EndorsementCounterConstant.ToString("000000") + "-" + InputParameter.EndorsementPostfix : string.Empty;
+                        msg.chequeScannedImageList.Add(image);
+                        if (curCount == InScannedImgLst.Count)
+                        {
+                            msg.statusCode = ClsConstant.SuccStatusCode;
+                            msg.statusDescription = ClsConstant.SuccStatusDesc;
+                        }
+                    }
+
+                    //API parameters
+                    reqmsg.channelCode = "SeltaDor";
+                    reqmsg.customerCode = InputParameter.bankCode;
+                    reqmsg.eventType = "COLLECTION";
+                    reqmsg.lang = "EN";
+                    reqmsg.requestDateTime = DateTime.Now.ToString("ddMMyyyyHHmmss");
+                    reqmsg.requestId = InputParameter.uniqueReferenceNo;
+                    reqmsg.serviceCode = "RCD001";
+                    reqmsg.serviceName = "CHEQUECOLLECTION";
+
+                    reqmsg.message = msg;
+                    LoginRoot.requestMessage = reqmsg;
+
+                    ClsApi objWebApi = new ClsApi();
+                    string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                    ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.Eldalix_Process);
+                    if (image != null)
+                    {
+                        curCount++;
+                        InputParameter.EndorsementCounterConstant++;
+                    }
+                }
+
+                ClsLogging.writefile("Api call end", ClsLogging.LogType.Eldalix_Process);
+                ClsLogging.writefile("ScannerEldalix method end", ClsLogging.LogType.Eldalix_Process);
+            }
+            catch (Exception ex)
+            {
+                ClsLogging.writefile("Exception : " + ex.Message, ClsLogging.LogType.Eldalix_Exception);
+                ClsLogging.writefile("Stack Trace : " + ex.StackTrace, ClsLogging.LogType.Eldalix_Exception);
+            }
+        }
+
+        #endregion Eldalix
     }
 
     public class ClsCommon

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Eldalix.VisionAPI;
+using Xunit;
+
+namespace Tests
+{
+    public class VisionApiTests
+    {
+        [Fact]
+        public void FeedingDeliversCodelinesAndImagesAndPocketsTheDocuments()
+        {
+            using (var hopper = new Hopper("C1111<A22<", "C3333<A44<"))
+            {
+                var codelines = new List<string>();
+                var fronts = new List<byte[]>();
+                var rears = new List<byte[]>();
+                var scanner = new Thread(() =>
+                {
+                    var form = new Form();
+                    var control = new VisionAPIDotNetControl();
+                    form.Controls.Add(control);
+                    control.DeviceMicrAvailableEvent += (s, e) => codelines.Add(control.VxApiGetMicrCodeline(1));
+                    control.DeviceSetItemOutputEvent += (s, e) => control.VxApiSetPocket(1, e.DocNumber, 2);
+                    control.DeviceImagesReadyEvent += (s, e) =>
+                    {
+                        fronts.Add(e.Images.FrontImage1);
+                        rears.Add(e.Images.RearImage1);
+                        if (fronts.Count == 2)
+                            form.BeginInvoke(new MethodInvoker(form.Close));
+                    };
+                    form.Load += (s, e) =>
+                    {
+                        int id = control.VxApiStartup();
+                        Assert.Equal(1, control.VxApiChangeParameters(id));
+                        Assert.Equal(1, control.VxApiSetDeviceParameters(id, new DeviceParameters
+                        {
+                            ImagePropertiesFront1 = new ImageProperties { Format = ImageFormat.FormatPng },
+                            ImagePropertiesFront2 = new ImageProperties(),
+                            ImagePropertiesRear1 = new ImageProperties { Format = ImageFormat.FormatPng },
+                            ImagePropertiesRear2 = new ImageProperties()
+                        }));
+                        control.VxApiOnline(id);
+                        control.VxApiStartFeeding(id);
+                    };
+                    Application.Run(form);
+                }) { IsBackground = true };
+                scanner.Start();
+                Assert.True(scanner.Join(30000));
+
+                Assert.Equal(new[] { "C1111<A22<", "C3333<A44<" }, codelines);
+                for (int i = 0; i < 2; i++)
+                {
+                    Assert.Equal(hopper.Bytes("pocket2", i, "front"), fronts[i]);
+                    Assert.Equal(hopper.Bytes("pocket2", i, "rear"), rears[i]);
+                }
+                Assert.Empty(Directory.GetFiles(hopper.Folder));
+            }
+        }
+    }
+}
