@@ -10,6 +10,13 @@ namespace Tests
     public class VisionApiTests
     {
         [Fact]
+        public void EntryPointsTakeTheDecorationOfThisProcess()
+        {
+            string x86 = "?GetSorterParameter@@YGHKGPAU_AParameter@@@Z";
+            Assert.Equal(System.Environment.Is64BitProcess ? "?GetSorterParameter@@YAHKGPEAU_AParameter@@@Z" : x86, NativeFunctionStrings.ResolveEntryPointForArchitecture(x86));
+        }
+
+        [Fact]
         public void FeedingDeliversCodelinesAndImagesAndPocketsTheDocuments()
         {
             using (var hopper = new Hopper("C1111<A22<", "C3333<A44<"))

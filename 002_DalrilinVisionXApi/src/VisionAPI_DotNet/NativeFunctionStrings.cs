@@ -2,7 +2,7 @@ using System;
 
 namespace Eldalix.VisionAPI
 {
-    internal static class NativeFunctionStrings
+    public static class NativeFunctionStrings
     {
         // The names are the MSVC x86 decorations of __stdcall exports; a 64-bit library exports the x64 ones
         public static string ResolveEntryPointForArchitecture(string entrypoint)
