@@ -13,7 +13,7 @@ namespace Tests
         {
             InputParameter.authRequest = new AuthTokenRequest { ExternalGetTokenURL = "http://localhost:8086/token", client_id = "almeria-branch", client_secret = secret, grant_type = "client_credentials", scope = "cheque.collection" };
             var cheque = new chequeScannedImageList { micr = "C1<A2<", frontImage = front, backImage = back, serialNo = 1 };
-            var root = new Root { requestMessage = new requestMessage { requestId = "API-1", message = new message { chequeScannedImageList = new List<chequeScannedImageList> { cheque } } } };
+            var root = new Root { requestMessage = new requestMessage { requestId = "API-ü1", message = new message { chequeScannedImageList = new List<chequeScannedImageList> { cheque } } } };
             return new ClsApi().ApiCall(JsonConvert.SerializeObject(root), null);
         }
 
@@ -25,7 +25,8 @@ namespace Tests
             {
                 byte[] front = Hopper.Image(System.Drawing.Color.White, 1);
                 byte[] back = Hopper.Image(System.Drawing.Color.Gray, 2);
-                Assert.Contains("Received 1 cheque(s) for request API-1", Post("branch-secret", front, back));
+                Assert.Contains("Received 1 cheque(s) for request API-ü1", Post("branch-secret", front, back));
+                Assert.Equal("Error occured during Api Request", new ClsApi().ApiCall("{}", null));
                 Assert.Equal(front, File.ReadAllBytes(Path.Combine(Programs.Received, "0001-1.front.jpeg")));
                 Assert.Equal(back, File.ReadAllBytes(Path.Combine(Programs.Received, "0001-1.rear.jpeg")));
 

@@ -66,6 +66,14 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void DoubleDocAdcsReachTheDeviceByteForByte()
+        {
+            var adcs = new byte[] { 0x12, 0x7F, 0x80, 0xC8, 0xFF };
+            DocumentProcessorBase.CurrentDocumentProcessor.rDoubleDocAdcs = adcs;
+            Assert.Equal(adcs, DocumentProcessorBase.CurrentDocumentProcessor.rDoubleDocAdcs);
+        }
+
         private static byte[] Copy(IntPtr data, uint size)
         {
             var bytes = new byte[size];

@@ -44,11 +44,11 @@ namespace Tests
         }
 
         // Posts a request to the program's start; returns the status code
-        public static int Post(string json)
+        public static int Post(string json, int timeout = 200000)
         {
             var request = (HttpWebRequest)WebRequest.Create("http://localhost:8085/");
             request.Method = "POST";
-            request.Timeout = 200000;
+            request.Timeout = timeout;
             byte[] body = Encoding.UTF8.GetBytes(json);
             using (var stream = request.GetRequestStream())
                 stream.Write(body, 0, body.Length);

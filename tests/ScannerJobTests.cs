@@ -32,8 +32,11 @@ namespace Tests
         [Fact]
         public void DigiCheckPostsEachChequeAndNumbersEachRequestFromOne()
         {
+            string endorse = Path.Combine(Programs.ProgramFolder, "endorse.ini"), shipped = File.ReadAllText(endorse);
+            File.WriteAllText(endorse, "[Endorsement]\nENDREARLINE1=BRANCH 033\nPRESETENDORSEMENT=1\nPAGEPRESETENDORSEMENT=1\n");
             using (var hopper = new Hopper("C111<A222<", "C333<A444<"))
             using (new Programs(hopper))
+            try
             {
                 Assert.Equal(200, Programs.Post(Json("DigiCheckAdaptive", "D1", ",\"IsEndorsementRequired\":true,\"EndorsementPrefix\":\"AB\",\"EndorsementPostfix\":\"CD\",\"EndorsementCounterConstant\":7")));
                 var requests = Programs.Requests();
@@ -50,6 +53,11 @@ namespace Tests
                 hopper.Add("C555<A666<");
                 Assert.Equal(200, Programs.Post(Json("DigiCheckAdaptive", "D2")));
                 AssertCheque(Programs.Requests()[2], "C555<A666<", 1, 140);
+                Assert.Equal(new[] { "[Endorsement]", "ENDREARLINE1=BRANCH 033", "PRESETENDORSEMENT=1", "PAGEPRESETENDORSEMENT=1" }, File.ReadAllLines(endorse));
+            }
+            finally
+            {
+                File.WriteAllText(endorse, shipped);
             }
         }
 
@@ -63,6 +71,10 @@ namespace Tests
                 var message = Programs.Requests().Single()["message"];
                 Assert.Empty(message["chequeScannedImageList"]);
                 Assert.Equal("99", (string)message["statusCode"]);
+
+                // a client that gives up before the answer leaves the program serving the next request
+                Assert.Throws<System.Net.WebException>(() => Programs.Post(Json("DigiCheckAdaptive", "D4"), 1000));
+                Assert.Equal(400, Programs.Post(Json("Flatbed", "X2")));
             }
         }
 

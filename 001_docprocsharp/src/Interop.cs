@@ -573,7 +573,7 @@ namespace libdocprocsharp
 		}
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern DpError setDPrDoubleDocAdcs(IntPtr handle, string str, uint setsize);
+		public static extern DpError setDPrDoubleDocAdcs(IntPtr handle, byte[] str, uint setsize);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern uint getDPrRdr1CantReadCount(IntPtr handle);

@@ -64,7 +64,7 @@ namespace AlmeRia
 
             using (Stream stream = req.GetRequestStream())
             {
-                stream.Write(System.Text.Encoding.ASCII.GetBytes(Json), 0, Json.Length);
+                stream.Write(System.Text.Encoding.UTF8.GetBytes(Json), 0, System.Text.Encoding.UTF8.GetByteCount(Json));
             }
 
             req.Headers.Add("Authorization", "Bearer " + InputParameter.authResponse.access_token);
@@ -83,6 +83,7 @@ namespace AlmeRia
             }
             catch (WebException ex)
             {
+                Result = "Error occured during Api Request";
                 ClsLogging.writefile("API Call Method Failed", ClsLogging.LogType.API_Exception);
                 ClsLogging.writefile("Exception : " + ex.Message, ClsLogging.LogType.API_Exception);
                 ClsLogging.writefile("Stack Trace : " + ex.StackTrace, ClsLogging.LogType.API_Exception);

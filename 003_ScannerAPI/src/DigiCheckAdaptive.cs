@@ -416,6 +416,7 @@ namespace AlmeRia
                 if (!ClsScanners.isReady)
                 {
                     Log("PowerUp requested.");
+                    objScanChequeStatus.ChqResult = "0|PowerUp not happened properly in scanner.";
                     ClsLogging.writefile("PowerUp not happened properly in scanner.", ClsLogging.LogType.DigiCheckAdaptive_Process);
                     ClsScanners.isScanningCompleted = true;
                     ClsLogging.writefile("isScanningCompleted status set as true in ConnectStart powerUp condition ", ClsLogging.LogType.DigiCheckAdaptive_Process);
@@ -429,6 +430,7 @@ namespace AlmeRia
             }
             catch (Exception ex)
             {
+                objScanChequeStatus.ChqResult = "0|" + ex.Message;
                 ClsScanners.isScanningCompleted = true;
                 ClsLogging.writefile("isScanningCompleted status set as true in ConnectStart exception ", ClsLogging.LogType.DigiCheckAdaptive_Exception);
                 ClsLogging.writefile("Exception" + ex.Message, ClsLogging.LogType.DigiCheckAdaptive_Exception);

@@ -84,9 +84,17 @@ namespace AlmeRia
 
             ClsLogging.writefile("Answer " + status + ": " + answer, ClsLogging.LogType.WebServer_Process);
             byte[] output = Encoding.UTF8.GetBytes(answer);
-            context.Response.StatusCode = status;
-            context.Response.OutputStream.Write(output, 0, output.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.StatusCode = status;
+                context.Response.OutputStream.Write(output, 0, output.Length);
+                context.Response.Close();
+            }
+            catch (Exception ex)
+            {
+                // the client has gone (disconnected or timed out): the answer is logged above, the next request is served
+                ClsLogging.writefile("Answer not delivered: " + ex.Message, ClsLogging.LogType.WebServer_Exception);
+            }
         }
     }
 }

@@ -46,6 +46,8 @@ struct device
     STRING_PROPS(FIELD_STRING)
 #define FIELD_POINTER(n) void *n;
     POINTER_PROPS(FIELD_POINTER)
+    unsigned char rDoubleDocAdcs[256];
+    uint32_t rDoubleDocAdcsSize;
     char document[256];
     int stopping;
     enum step queue[64];
@@ -77,6 +79,23 @@ static struct device dev = { .lock = PTHREAD_MUTEX_INITIALIZER, .wake = PTHREAD_
 UINT_PROPS(EXPORT_UINT)
 STRING_PROPS(EXPORT_STRING)
 POINTER_PROPS(EXPORT_POINTER)
+
+/* The double-document ADC readings: bytes, kept as they were set */
+int32_t getDPrDoubleDocAdcs(void *handle, unsigned char *buffer, uint32_t size, uint32_t *actual)
+{
+    if (handle != &dev) return 1;
+    *actual = D->rDoubleDocAdcsSize < size ? D->rDoubleDocAdcsSize : size;
+    if (buffer == NULL) return (int32_t)D->rDoubleDocAdcsSize;
+    memcpy(buffer, D->rDoubleDocAdcs, *actual);
+    return 0;
+}
+
+int32_t setDPrDoubleDocAdcs(void *handle, const unsigned char *value, uint32_t size)
+{
+    D->rDoubleDocAdcsSize = size < sizeof D->rDoubleDocAdcs ? size : sizeof D->rDoubleDocAdcs;
+    memcpy(D->rDoubleDocAdcs, value, D->rDoubleDocAdcsSize);
+    return 0;
+}
 
 static void raise(event_t event)
 {

@@ -218,6 +218,34 @@ int GetDeviceStateString(uint32_t id, char *state, int maxLength)
 
 int ChangeParameters(uint32_t id) { dev.state = "ChangeParameters"; return SUCCESS; }
 int SetDeviceParameters(uint32_t id, struct device_parameters parameters) { dev.parameters = parameters; return SUCCESS; }
+int GetDeviceParameters(uint32_t id, struct device_parameters *parameters) { *parameters = dev.parameters; return SUCCESS; }
+
+/* Historical counters: the documents fed since the library was loaded; no cards, no franking here */
+int GetHistoricalCounter(uint32_t id, uint32_t counter, uint32_t *value)
+{
+    *value = counter == 0 ? (uint32_t)dev.docid : 0;
+    return SUCCESS;
+}
+
+/* Virtual endorsement areas: each property's data as it was set (a RECT, a COLORREF, a LOGFONT) */
+static const size_t area_property_size[] = { 16, 4, 60 };
+static unsigned char area_properties[4][3][60];
+
+int SetVirtualEndorsementAreaProperty(uint32_t id, uint32_t area, uint32_t property, const void *data)
+{
+    if (area >= 4 || property >= 3)
+        return 0;
+    memcpy(area_properties[area][property], data, area_property_size[property]);
+    return SUCCESS;
+}
+
+int GetVirtualEndorsementAreaProperty(uint32_t id, uint32_t area, uint32_t property, void *data)
+{
+    if (area >= 4 || property >= 3)
+        return 0;
+    memcpy(data, area_properties[area][property], area_property_size[property]);
+    return SUCCESS;
+}
 int SetIQAParameter(uint32_t id, uint32_t image, uint32_t test, uint32_t parameter, int value) { return SUCCESS; }
 int OnLine(uint32_t id) { dev.state = "Online"; return SUCCESS; }
 

@@ -954,8 +954,7 @@ namespace libdocprocsharp
 				return actual; }
 			set 
 			{
-				var encoding = new System.Text.ASCIIEncoding();
-				Interop.setDPrDoubleDocAdcs((IntPtr) Handle, encoding.GetString(value), (uint) value.Length);
+				Interop.setDPrDoubleDocAdcs((IntPtr) Handle, value, (uint) value.Length);
 			}
 		
 		}

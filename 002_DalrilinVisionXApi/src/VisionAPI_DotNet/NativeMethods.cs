@@ -172,7 +172,7 @@ namespace Eldalix.VisionAPI
         private delegate int GetDocumentTypeFunc(int DeviceID, int DocID, ref int DocType);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int GetDoubleFeedingResultFunc(int DeviceID, int dwDocID, int pbDetected);
+        private delegate int GetDoubleFeedingResultFunc(int DeviceID, int dwDocID, ref int pbDetected);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int GetDriverReleaseFunc(IntPtr sVersion, int MaxLen);
@@ -196,7 +196,7 @@ namespace Eldalix.VisionAPI
         private delegate int GetFwVersionFunc(int DeviceID, IntPtr sVersion, int MaxLen);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int GetHistoricalCounterFunc(int DeviceID, int CounterID, long pValue);
+        private delegate int GetHistoricalCounterFunc(int DeviceID, int CounterID, ref int pValue);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int GetIDCardDescriptionFunc(int DeviceID, ref IntPtr pDescription, ref int pLen, ref NativeDevices Devices);
@@ -252,7 +252,7 @@ namespace Eldalix.VisionAPI
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int GetVirtualEndorsementAreaPropertyFunc(int DeviceID, int AreaID, int PropID, IntPtr pData);
 
-        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int ImageCalibrationFunc(uint DeviceID);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
@@ -271,9 +271,9 @@ namespace Eldalix.VisionAPI
         private delegate int ReadCryptedIDCardFunc(int DeviceID, IntPtr pIDCard, ref int pLen);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int ReadPrinterDropsCounterFunc(int DeviceID, long pdwDropsCounter);
+        private delegate int ReadPrinterDropsCounterFunc(int DeviceID, ref int pdwDropsCounter);
 
-        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int RebootFunc(uint DeviceID);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
@@ -342,11 +342,11 @@ namespace Eldalix.VisionAPI
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int SetSorterParameterFunc(int DeviceID, int unParamId, int unParamValue);
 
-        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int SetTimeLedsFunc(uint DeviceID, IntPtr ParamData, uint Length);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int SetVirtualEndorsementAreaPropertyFunc(int DeviceID, int AreaID, int PropID, ref IntPtr pData);
+        private delegate int SetVirtualEndorsementAreaPropertyFunc(int DeviceID, int AreaID, int PropID, IntPtr pData);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int SetVirtualEndorsementFunc(int DeviceID, int AreaID, IntPtr sText, IntPtr sBmpPath, int BmpSrcType);
@@ -387,10 +387,10 @@ namespace Eldalix.VisionAPI
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int VApiUnloadFunc();
 
-        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int WriteFpgaFunc(uint DeviceID, IntPtr FwAddress, uint FwSize);
 
-        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int WriteFwFunc(uint DeviceID, IntPtr FwAddress, uint FwSize);
 
         public bool FreeVApiLibrary()
@@ -1047,7 +1047,7 @@ namespace Eldalix.VisionAPI
             return DeviceId;
         }
 
-        public int ReadPrinterDropsCounter(int DeviceID, long pdwDropsCounter)
+        public int ReadPrinterDropsCounter(int DeviceID, ref int pdwDropsCounter)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1057,7 +1057,7 @@ namespace Eldalix.VisionAPI
             IntPtr pReadPrinterDropsCounter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ReadPrinterDropsCounter@@YGHKPAK@Z"));
             ReadPrinterDropsCounterFunc ReadPrinterDropsCounter = (ReadPrinterDropsCounterFunc)Marshal.GetDelegateForFunctionPointer(pReadPrinterDropsCounter, typeof(ReadPrinterDropsCounterFunc));
             int DeviceId = 0;
-            DeviceId = ReadPrinterDropsCounter(DeviceID, pdwDropsCounter);
+            DeviceId = ReadPrinterDropsCounter(DeviceID, ref pdwDropsCounter);
             return DeviceId;
         }
 
@@ -1150,7 +1150,7 @@ namespace Eldalix.VisionAPI
             else
             {
                 tempVal = Marshal.ReadInt32(ptrVal);
-                return true;
+                return tempVal != FALSE;
              }
 
         }
@@ -1280,7 +1280,7 @@ namespace Eldalix.VisionAPI
             return DeviceId;
         }
 
-        public int GetHistoricalCounter(int DeviceID, int CounterID, long pValue)
+        public int GetHistoricalCounter(int DeviceID, int CounterID, ref int pValue)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1291,7 +1291,7 @@ namespace Eldalix.VisionAPI
             GetHistoricalCounterFunc GetHistoricalCounter = (GetHistoricalCounterFunc)Marshal.GetDelegateForFunctionPointer(pGetHistoricalCounter, typeof(GetHistoricalCounterFunc));
 
             int DeviceId = 0;
-            DeviceId = GetHistoricalCounter(DeviceID, CounterID, pValue);
+            DeviceId = GetHistoricalCounter(DeviceID, CounterID, ref pValue);
             return DeviceId;
         }
 
@@ -1386,7 +1386,7 @@ namespace Eldalix.VisionAPI
             return DeviceId;
         }
 
-        public int GetDoubleFeedingResult(int DeviceID, int dwDocID, int pbDetected)
+        public int GetDoubleFeedingResult(int DeviceID, int dwDocID, ref int pbDetected)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1397,7 +1397,7 @@ namespace Eldalix.VisionAPI
             GetDoubleFeedingResultFunc GetDoubleFeedingResult = (GetDoubleFeedingResultFunc)Marshal.GetDelegateForFunctionPointer(pGetDoubleFeedingResult, typeof(GetDoubleFeedingResultFunc));
 
             int DeviceId = 0;
-            DeviceId = GetDoubleFeedingResult(DeviceID, dwDocID, pbDetected);
+            DeviceId = GetDoubleFeedingResult(DeviceID, dwDocID, ref pbDetected);
             return DeviceId;
         }
 
@@ -1431,7 +1431,7 @@ namespace Eldalix.VisionAPI
             return DeviceId;
         }
 
-        public int SetVirtualEndorsementAreaProperty(int DeviceID, int AreaID, int PropID, ref IntPtr pData)
+        public int SetVirtualEndorsementAreaProperty(int DeviceID, int AreaID, int PropID, IntPtr pData)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1442,7 +1442,7 @@ namespace Eldalix.VisionAPI
             SetVirtualEndorsementAreaPropertyFunc SetVirtualEndorsementAreaProperty = (SetVirtualEndorsementAreaPropertyFunc)Marshal.GetDelegateForFunctionPointer(pSetVirtualEndorsementAreaProperty, typeof(SetVirtualEndorsementAreaPropertyFunc));
 
             int DeviceId = 0;
-            DeviceId = SetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, ref pData);
+            DeviceId = SetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, pData);
             return DeviceId;
         }
 
@@ -1723,16 +1723,18 @@ namespace Eldalix.VisionAPI
             int DeviceId = 0;
             tagLOGFONTW nativeFont = new tagLOGFONTW();
             IntPtr nativeFontAsIntPtr = (IntPtr)Marshal.AllocHGlobal(Marshal.SizeOf(nativeFont));
-            PrintFont.ToLogFont(nativeFont);
+            object logFont = nativeFont;
+            PrintFont.ToLogFont(logFont);
+            nativeFont = (tagLOGFONTW)logFont;
             IntPtr PrintText = Marshal.StringToHGlobalAnsi(printText);
             if (imagePath.Trim() == "")
             {
-                DeviceId = SendPrinterData((uint)DeviceID, 0, nativeFont, PrintText, (uint)TextPosition, IntPtr.Zero, 0, 0);
+                DeviceId = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, IntPtr.Zero, 0, (uint)ImgSrcType);
             }
             else
             {
                 IntPtr ImagePath = Marshal.StringToHGlobalAnsi(imagePath);
-                DeviceId = SendPrinterData((uint)DeviceID, 0, nativeFont, PrintText, (uint)TextPosition, ImagePath, (uint)imagePosition, 0);
+                DeviceId = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, ImagePath, (uint)imagePosition, (uint)ImgSrcType);
             }
             return DeviceId;
         }

@@ -235,7 +235,11 @@ namespace AlmeRia
             {
                 ClsLogging.writefile("Exception in EldalixForm() constructor: " + ex.Message, ClsLogging.LogType.Eldalix_Exception);
                 ClsLogging.writefile("Stack Trace : " + ex.StackTrace, ClsLogging.LogType.Eldalix_Exception);
-                visionAPIDotNetControl1.VxApiShutDown(1);
+                if (visionAPIDotNetControl1 == null)
+                {
+                    throw;
+                }
+                visionAPIDotNetControl1.VxApiShutDown(deviceid);
             }
             
         }

@@ -500,11 +500,10 @@ namespace AlmeRia
     {
         public Image byteArrayToImage(byte[] bytesArr)
         {
-            using (MemoryStream memstr = new MemoryStream(bytesArr))
-            {
-                Image img = Image.FromStream(memstr);
-                return img;
-            }
+            // the image reads its stream for as long as it lives: the stream is not disposed here
+            MemoryStream memstr = new MemoryStream(bytesArr);
+            Image img = Image.FromStream(memstr);
+            return img;
         }
     }
 }

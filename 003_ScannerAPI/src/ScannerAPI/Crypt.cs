@@ -1,14 +1,15 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
 namespace AlmeRia
 {
-    // The reversible cipher behind ClsSecurity: AES, key derived from the program's passphrase, IV stored first
+    // The reversible cipher behind ClsSecurity: AES, key derived from this installation's passphrase (setting CryptPassphrase), IV stored first
     public static class Crypt
     {
-        private const string Passphrase = "AlmeRia.ScannerAPI";
+        private static readonly string Passphrase = ConfigurationManager.AppSettings["CryptPassphrase"];
         private static readonly byte[] Salt = Encoding.ASCII.GetBytes("SeltaDor.Salt");
 
         public static string encrypt(string plainText)

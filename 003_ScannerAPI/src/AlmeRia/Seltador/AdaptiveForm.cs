@@ -109,11 +109,11 @@ namespace AlmeRia
                 if (InputParameter.scanStart == false)
                 {
                     ClsLogging.writefile("Endorsement line is replaced based on the initialized.", ClsLogging.LogType.DigiCheckAdaptive_Process);
-                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), Properties.Resource.endorse.Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
+                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), File.ReadAllText(Path.Combine(appPath, "endorse.ini")).Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
                 }
                 else if (presetendorsement.Trim() != presetEndorsement || pagepresetendorsement.Trim() != pagePresetEndorsement)
                 {
-                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), Properties.Resource.endorse.Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
+                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), File.ReadAllText(Path.Combine(appPath, "endorse.ini")).Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
                 }
             }
             else
@@ -123,11 +123,11 @@ namespace AlmeRia
                 if (InputParameter.scanStart == false)
                 {
                     ClsLogging.writefile("Endorsement line is replaced based on the initialized.", ClsLogging.LogType.DigiCheckAdaptive_Process);
-                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), Properties.Resource.endorse.Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
+                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), File.ReadAllText(Path.Combine(appPath, "endorse.ini")).Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
                 }
                 else if (presetendorsement.Trim() != presetEndorsement || pagepresetendorsement.Trim() != pagePresetEndorsement)
                 {
-                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), Properties.Resource.endorse.Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
+                    File.WriteAllText(endorseini = Path.Combine(appPath, "endorse.ini"), File.ReadAllText(Path.Combine(appPath, "endorse.ini")).Replace(presetendorsement, presetEndorsement).Replace(pagepresetendorsement, pagePresetEndorsement));
                 }
             }
             File.WriteAllText(imageini = Path.Combine(appPath, "image.ini"), Properties.Resource.image);
@@ -476,6 +476,7 @@ namespace AlmeRia
                 else
                 {
                     this.Log("PowerUp requested.");
+                    objScanChequeStatus.ChqResult = "0|PowerUp not happened properly in scanner.";
                     ClsLogging.writefile("PowerUp not happened properly in scanner.", ClsLogging.LogType.DigiCheckAdaptive_Process);
                     ClsScanners.isScanningCompleted = true;
                     ClsLogging.writefile("isScanningCompleted status set as true in ConnectStart powerUp condition ", ClsLogging.LogType.DigiCheckAdaptive_Process);
@@ -484,6 +485,7 @@ namespace AlmeRia
             }
             catch (Exception ex)
             {
+                objScanChequeStatus.ChqResult = "0|" + ex.Message;
                 ClsScanners.isScanningCompleted = true;
                 ClsLogging.writefile("isScanningCompleted status set as true in ConnectStart exception ", ClsLogging.LogType.DigiCheckAdaptive_Exception);
                 ClsLogging.writefile("Exception" + ex.Message, ClsLogging.LogType.DigiCheckAdaptive_Exception);

@@ -1296,15 +1296,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties0.Enable = (SnippetEnable)nparamsin.SnippetProperties0.Enable;
 				if (nparamsin.SnippetProperties0.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties0.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties0.Front = true;
 				}
 				else if (nparamsin.SnippetProperties0.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties0.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties0.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties0.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties0.Front = false;
 				}
 				paramsout.SnippetProperties0.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties0.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties0.Properties.Color;
@@ -1325,15 +1325,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties1.Enable = (SnippetEnable)nparamsin.SnippetProperties1.Enable;
 				if (nparamsin.SnippetProperties1.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties1.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties1.Front = true;
 				}
 				else if (nparamsin.SnippetProperties1.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties1.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties1.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties1.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties1.Front = false;
 				}
 				paramsout.SnippetProperties1.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties1.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties1.Properties.Color;
@@ -1354,15 +1354,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties2.Enable = (SnippetEnable)nparamsin.SnippetProperties2.Enable;
 				if (nparamsin.SnippetProperties2.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties2.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties2.Front = true;
 				}
 				else if (nparamsin.SnippetProperties2.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties2.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties2.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties2.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties2.Front = false;
 				}
 				paramsout.SnippetProperties2.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties2.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties2.Properties.Color;
@@ -1383,15 +1383,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties3.Enable = (SnippetEnable)nparamsin.SnippetProperties3.Enable;
 				if (nparamsin.SnippetProperties3.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties3.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties3.Front = true;
 				}
 				else if (nparamsin.SnippetProperties3.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties3.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties3.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties3.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties3.Front = false;
 				}
 				paramsout.SnippetProperties3.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties3.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties3.Properties.Color;
@@ -1412,15 +1412,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties4.Enable = (SnippetEnable)nparamsin.SnippetProperties4.Enable;
 				if (nparamsin.SnippetProperties4.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties4.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties4.Front = true;
 				}
 				else if (nparamsin.SnippetProperties4.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties4.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties4.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties4.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties4.Front = false;
 				}
 				paramsout.SnippetProperties4.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties4.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties4.Properties.Color;
@@ -1441,15 +1441,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties5.Enable = (SnippetEnable)nparamsin.SnippetProperties5.Enable;
 				if (nparamsin.SnippetProperties5.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties5.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties5.Front = true;
 				}
 				else if (nparamsin.SnippetProperties5.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties5.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties5.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties5.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties5.Front = false;
 				}
 				paramsout.SnippetProperties5.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties5.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties5.Properties.Color;
@@ -1470,15 +1470,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties6.Enable = (SnippetEnable)nparamsin.SnippetProperties6.Enable;
 				if (nparamsin.SnippetProperties6.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties6.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties6.Front = true;
 				}
 				else if (nparamsin.SnippetProperties6.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties6.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties6.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties6.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties6.Front = false;
 				}
 				paramsout.SnippetProperties6.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties6.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties6.Properties.Color;
@@ -1499,15 +1499,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties7.Enable = (SnippetEnable)nparamsin.SnippetProperties7.Enable;
 				if (nparamsin.SnippetProperties7.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties7.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties7.Front = true;
 				}
 				else if (nparamsin.SnippetProperties7.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties7.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties7.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties7.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties7.Front = false;
 				}
 				paramsout.SnippetProperties7.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties7.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties7.Properties.Color;
@@ -1528,15 +1528,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties8.Enable = (SnippetEnable)nparamsin.SnippetProperties8.Enable;
 				if (nparamsin.SnippetProperties8.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties8.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties8.Front = true;
 				}
 				else if (nparamsin.SnippetProperties8.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties8.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties8.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties8.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties8.Front = false;
 				}
 				paramsout.SnippetProperties8.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties8.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties8.Properties.Color;
@@ -1557,15 +1557,15 @@ namespace Eldalix.VisionAPI
 				paramsout.SnippetProperties9.Enable = (SnippetEnable)nparamsin.SnippetProperties9.Enable;
 				if (nparamsin.SnippetProperties9.Front == NativeMethods.TRUE)
 				{
-					paramsout.SnippetProperties9.Enable = SnippetEnable.Enabled;
+					paramsout.SnippetProperties9.Front = true;
 				}
 				else if (nparamsin.SnippetProperties9.Front == NativeMethods.FALSE)
 				{
-					paramsout.SnippetProperties9.Enable = SnippetEnable.Disabled;
+					paramsout.SnippetProperties9.Front = false;
 				}
 				else
 				{
-					paramsout.SnippetProperties9.Enable = SnippetEnable.EnabledForDecision;
+					paramsout.SnippetProperties9.Front = false;
 				}
 				paramsout.SnippetProperties9.SnippetPropertySettings = new Snippet();
 				paramsout.SnippetProperties9.SnippetPropertySettings.Color = (SnippetColor)nparamsin.SnippetProperties9.Properties.Color;
@@ -1993,8 +1993,8 @@ namespace Eldalix.VisionAPI
 		
 		public long VxApiReadPrinterDropsCounter(int DeviceID)
 		{
-			Int64 ctr = -1;
-			Int32 ireturn = nativeMethods.ReadPrinterDropsCounter(DeviceID, ctr);
+			Int32 ctr = -1;
+			Int32 ireturn = nativeMethods.ReadPrinterDropsCounter(DeviceID, ref ctr);
 			return ctr;
 		}
 		
@@ -2100,8 +2100,8 @@ namespace Eldalix.VisionAPI
 		
 		public Int64 VxApiGetHistoricalCounter(int DeviceID, CounterType type)
 		{
-			Int64 lcount = -1;
-			Int32 ireturn = nativeMethods.GetHistoricalCounter(DeviceID, (Int32)type, lcount);
+			Int32 lcount = -1;
+			Int32 ireturn = nativeMethods.GetHistoricalCounter(DeviceID, (Int32)type, ref lcount);
 			return lcount;
 		}
 
@@ -2120,7 +2120,7 @@ namespace Eldalix.VisionAPI
 		public Boolean VxApiGetDoubleFeedingResult(int DeviceID, int docid)
 		{
 			Int32 iresult = -1;
-			Int32 iapicode = nativeMethods.GetDoubleFeedingResult(DeviceID, docid, iresult);
+			Int32 iapicode = nativeMethods.GetDoubleFeedingResult(DeviceID, docid, ref iresult);
 			if (iapicode == functionsuccess)
 			{
 				if (iresult == functionsuccess)
@@ -2628,8 +2628,9 @@ namespace Eldalix.VisionAPI
 		public int VxApiSetVirtualEndorsementAreaProperty(int DeviceID, VirtualEndorsementArea Area, VirtualEndorsementProperty Property, VirtualEndorsementValue Value)
 		{
 			UInt32 iValue = (UInt32)Value;
-			IntPtr pValue = new IntPtr(iValue);
-			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)Property, ref pValue);
+			IntPtr pValue = Marshal.AllocHGlobal(sizeof(UInt32));
+			Marshal.WriteInt32(pValue, (int)iValue);
+			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)Property, pValue);
 			return iReturn;
 		}
 
@@ -2644,7 +2645,7 @@ namespace Eldalix.VisionAPI
 			IntPtr pEndorsementRectangle = Marshal.AllocHGlobal(sizeof(RECT));
 			Marshal.StructureToPtr(rEndorsementRectangle, pEndorsementRectangle, false);
 
-			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Rectangle, ref pEndorsementRectangle);
+			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Rectangle, pEndorsementRectangle);
 			return iReturn;
 
 		}
@@ -2655,18 +2656,18 @@ namespace Eldalix.VisionAPI
 			IntPtr pColor = Marshal.AllocHGlobal(sizeof(COLORREF));
 			Marshal.StructureToPtr(cColor, pColor, false);
 
-			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Color, ref pColor);
+			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Color, pColor);
 			return iReturn;
 		}
 
 		public int VxApiSetVirtualEndorsementAreaFont(int DeviceID, VirtualEndorsementArea Area, Font fnt)
 		{
-			Object lfTemp = new Object();
+			LOGFONT lfTemp = new LOGFONT();
 			fnt.ToLogFont(lfTemp);
-			IntPtr pLogFont = new IntPtr(0);
+			IntPtr pLogFont = Marshal.AllocHGlobal(Marshal.SizeOf(lfTemp));
 			Marshal.StructureToPtr(lfTemp, pLogFont, false);
 
-			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Font, ref pLogFont);
+			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Font, pLogFont);
 			return iReturn;
 		}
 
@@ -2707,7 +2708,7 @@ namespace Eldalix.VisionAPI
 			if (iReturn == functionsuccess)
 			{
 				Color eReturnColor = new Color();
-				Marshal.PtrToStructure(pColor, (object)cColor);
+				cColor = (COLORREF)Marshal.PtrToStructure(pColor, typeof(COLORREF));
 				eReturnColor = cColor.GetColor();
 				return eReturnColor;
 			}
@@ -2719,8 +2720,8 @@ namespace Eldalix.VisionAPI
 
 		public Font VxApiGetVirtualEndorsementAreaFont(int DeviceID, VirtualEndorsementArea Area)
 		{
-			Object lfReturnFont = new Object();
-			IntPtr pReturnFont = new IntPtr(0);
+			LOGFONT lfReturnFont = new LOGFONT();
+			IntPtr pReturnFont = Marshal.AllocHGlobal(Marshal.SizeOf(lfReturnFont));
 			Marshal.StructureToPtr(lfReturnFont, pReturnFont, false);
 
 			Int32 iReturn = nativeMethods.GetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Font, pReturnFont);
@@ -2740,7 +2741,7 @@ namespace Eldalix.VisionAPI
 		public VirtualEndorsementValue VxApiGetVirtualEndorsementAreaProperty(int DeviceID, VirtualEndorsementArea Area, VirtualEndorsementProperty Property)
 		{
 			UInt32 iValue = 0x000;
-			IntPtr pValue = new IntPtr(iValue);
+			IntPtr pValue = Marshal.AllocHGlobal(sizeof(UInt32));
 			Int32 iReturn = nativeMethods.GetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)Property, pValue);
 			if (iReturn == functionsuccess)
 			{
@@ -2759,7 +2760,7 @@ namespace Eldalix.VisionAPI
 			int iReturn = nativeMethods.GetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Rectangle, pRect);
 			if (iReturn == functionsuccess)
 			{
-				Marshal.PtrToStructure(pRect, (object)rRect);
+				rRect = (RECT)Marshal.PtrToStructure(pRect, typeof(RECT));
 				Rectangle rReturnRect = new Rectangle(rRect._Left, rRect._Top, rRect._Right - rRect._Left, rRect._Bottom - rRect._Top);
 				return rReturnRect;
 			}
@@ -2860,7 +2861,7 @@ namespace Eldalix.VisionAPI
 
 		public int VxApiSendPrinterData(int DeviceID, int head, System.Drawing.Font theFont, string printtext, int position, string imagepath, int imageposition, PrintSource imageSourceType)
 		{
-			int ireturn = nativeMethods.SendPrinterData(DeviceID, head, theFont, printtext, position, imagepath, imageposition, 0);
+			int ireturn = nativeMethods.SendPrinterData(DeviceID, head, theFont, printtext, position, imagepath, imageposition, (int)imageSourceType);
 			return ireturn;
 		}
 		
