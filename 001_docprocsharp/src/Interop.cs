@@ -82,12 +82,12 @@ namespace libdocprocsharp
 		}
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPcAppDocData(IntPtr handle, IntPtr a, uint b, out uint returnSize);
+		public static extern int getDPcAppDocData(IntPtr handle, IntPtr buffer, uint length, out uint returnSize);
 
-		public static int getDPcAppDocData(IntPtr handle, IntPtr a, uint b)
+		public static int getDPcAppDocData(IntPtr handle, IntPtr buffer, uint length)
 		{
 			uint size;
-			return getDPcAppDocData(handle, a, b, out size);
+			return getDPcAppDocData(handle, buffer, length, out size);
 		}
 
 		[DllImport(LibName, CallingConvention = Cvention)]
@@ -137,7 +137,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPecSorterId(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPepExceptionCode(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPepExceptionCode(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPepExceptionCode(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -169,7 +169,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPepSorterId(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPiEndFontSetup(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPiEndFontSetup(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPiEndFontSetup(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -194,7 +194,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPiImgAnnotate(IntPtr handle, string str, uint setsize);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPiImgCarSetupFilePath(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPiImgCarSetupFilePath(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPiImgCarSetupFilePath(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -208,7 +208,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPiImgCarSetupFilePath(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPiImgImageDirectory(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPiImgImageDirectory(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPiImgImageDirectory(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -240,7 +240,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPiOutputXML(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPiRdrFontLoadPath(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPiRdrFontLoadPath(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPiRdrFontLoadPath(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -338,7 +338,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPnextEndRearFontNumber(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPnextEndRearLine1(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPnextEndRearLine1(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPnextEndRearLine1(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -352,7 +352,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPnextEndRearLine1(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPnextEndRearLine2(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPnextEndRearLine2(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPnextEndRearLine2(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -366,7 +366,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPnextEndRearLine2(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPnextEndRearLine3(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPnextEndRearLine3(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPnextEndRearLine3(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -380,7 +380,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPnextEndRearLine3(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPnextEndRearLine4(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPnextEndRearLine4(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPnextEndRearLine4(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -435,7 +435,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPpEndRearFontNumber(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPpEndRearLine1(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPpEndRearLine1(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPpEndRearLine1(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -449,7 +449,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPpEndRearLine1(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPpEndRearLine2(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPpEndRearLine2(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPpEndRearLine2(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -463,7 +463,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPpEndRearLine2(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPpEndRearLine3(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPpEndRearLine3(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPpEndRearLine3(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -477,7 +477,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPpEndRearLine3(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPpEndRearLine4(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPpEndRearLine4(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPpEndRearLine4(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -556,12 +556,12 @@ namespace libdocprocsharp
 		public static extern DpError setDPpupRemapCharsAbove80Hex(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPrDoubleDocAdcs(IntPtr handle, IntPtr a, uint b, out uint retsize);
+		public static extern int getDPrDoubleDocAdcs(IntPtr handle, IntPtr buffer, uint length, out uint retsize);
 
-		public static int getDPrDoubleDocAdcs(IntPtr handle, IntPtr a, uint b)
+		public static int getDPrDoubleDocAdcs(IntPtr handle, IntPtr buffer, uint length)
 		{
 			uint size;
-			return getDPrDoubleDocAdcs(handle, a, b, out size);
+			return getDPrDoubleDocAdcs(handle, buffer, length, out size);
 		}
 
 		[DllImport(LibName, CallingConvention = Cvention)]
@@ -573,7 +573,7 @@ namespace libdocprocsharp
 		}
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern DpError setDPrDoubleDocAdcs(IntPtr handle, byte[] str, uint setsize);
+		public static extern DpError setDPrDoubleDocAdcs(IntPtr handle, byte[] data, uint setsize);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern uint getDPrRdr1CantReadCount(IntPtr handle);
@@ -594,7 +594,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPrRdr3CantReadCount(IntPtr handle, uint number);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPrRdr1CodeLine(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPrRdr1CodeLine(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPrRdr1CodeLine(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -608,7 +608,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPrRdr1CodeLine(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPrRdr2CodeLine(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPrRdr2CodeLine(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPrRdr2CodeLine(IntPtr handle, [Out] StringBuilder builder, uint strsize);
@@ -622,7 +622,7 @@ namespace libdocprocsharp
 		public static extern DpError setDPrRdr2CodeLine(IntPtr handle, string str);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
-		public static extern int getDPrRdr3CodeLine(IntPtr handle, IntPtr a, uint b);
+		public static extern int getDPrRdr3CodeLine(IntPtr handle, IntPtr buffer, uint length);
 
 		[DllImport(LibName, CallingConvention = Cvention)]
 		public static extern DpError getDPrRdr3CodeLine(IntPtr handle, [Out] StringBuilder builder, uint strsize);
