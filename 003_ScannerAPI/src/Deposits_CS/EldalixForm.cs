@@ -879,7 +879,7 @@ namespace AlmeRia
             this.deviceParameters1.MicrSpaces = MicrSpace.Single;
             this.deviceParameters1.NReserved = 0;
             this.deviceParameters1.OneDocMode = false;
-            this.deviceParameters1.RejectSymol = '!';
+            this.deviceParameters1.RejectSymbol = '!';
             this.deviceParameters1.Reserved = false;
             this.deviceParameters1.SaveMicrSamples = false;
             this.deviceParameters1.SnippetProperties0 = this.snippetProperties1;

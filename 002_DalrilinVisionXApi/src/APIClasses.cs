@@ -46,7 +46,7 @@ namespace Eldalix.VisionAPI
         public bool OneDocMode { get; set; }
         public bool Reserved { get; set; }
         public PrintType EnablePrint { get; set; }
-        public char RejectSymol { get; set; }
+        public char RejectSymbol { get; set; }
         public FeedingMode FeedMode { get; set; }
         public MicrFont MicrFont { get; set; }
         public MicrSpace MicrSpaces { get; set; }

@@ -51,9 +51,9 @@ namespace Eldalix.VisionAPI
 
         #region Private Methods
 
-        private IntPtr GetAddressOfFunction(IntPtr libhandle, string funcnme)
+        private IntPtr GetAddressOfFunction(IntPtr libhandle, string funcname)
         {
-            IntPtr funcaddress = GetProcAddress(libhandle, funcnme);
+            IntPtr funcaddress = GetProcAddress(libhandle, funcname);
             return funcaddress;
         }
 
@@ -985,7 +985,6 @@ namespace Eldalix.VisionAPI
         }
 
 
-        #region test
 
         public int SetImageAdjustment(int DeviceID, int Contrast, int Brightness, int Front)
         {
@@ -1155,7 +1154,6 @@ namespace Eldalix.VisionAPI
 
         }
 
-        #endregion test
         public int VApiGetVersion(IntPtr sVersion, int MaxLen)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
@@ -1789,7 +1787,7 @@ namespace Eldalix.VisionAPI
         }
 
         
-        public bool F8001(int DeviceID, byte[] Firmware)
+        public bool WriteFw(int DeviceID, byte[] Firmware)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1820,7 +1818,7 @@ namespace Eldalix.VisionAPI
             
         }
 
-        public bool F8002(int DeviceID, byte[] Firmware)
+        public bool WriteFpga(int DeviceID, byte[] Firmware)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
@@ -1850,7 +1848,7 @@ namespace Eldalix.VisionAPI
         }
 
 
-        public bool F104(int DeviceID)
+        public bool Reboot(int DeviceID)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)

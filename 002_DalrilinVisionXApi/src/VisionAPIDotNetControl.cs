@@ -776,7 +776,7 @@ namespace Eldalix.VisionAPI
 			{
 				nparamsin.bReserved = NativeMethods.FALSE;
 			}
-			nparamsin.cRejectSymbol = paramsin.RejectSymol;
+			nparamsin.cRejectSymbol = paramsin.RejectSymbol;
 			nparamsin.ImagePropertiesFront1 = new NativeImageProperties();
 			nparamsin.ImagePropertiesFront1.ColorDepth = (UInt32)paramsin.ImagePropertiesFront1.ColorDepth;
 			nparamsin.ImagePropertiesFront1.Format = (UInt32)paramsin.ImagePropertiesFront1.Format;
@@ -1254,7 +1254,7 @@ namespace Eldalix.VisionAPI
 				{
 					paramsout.Reserved = false;
 				}
-				paramsout.RejectSymol = nparamsin.cRejectSymbol;
+				paramsout.RejectSymbol = nparamsin.cRejectSymbol;
 				paramsout.FeedMode = (FeedingMode)nparamsin.nFeedingMode;
 				paramsout.MicrFont = (MicrFont)nparamsin.nMICRFont;
 				paramsout.MicrSpaces = (MicrSpace)nparamsin.nMICRSpaces;
@@ -2865,31 +2865,31 @@ namespace Eldalix.VisionAPI
 			return ireturn;
 		}
 		
-		public int VxApiF2(int p1, byte[] p2)
+		public int VxApiF2(int DeviceID, byte[] data)
 		{
-			int iReturn = nativeMethods.SetTimeLeds((uint)p1, p2);
+			int iReturn = nativeMethods.SetTimeLeds((uint)DeviceID, data);
 			return iReturn;
 		}
 		
-		public int VxApiF50(int p1)
+		public int VxApiF50(int DeviceID)
 		{
-			int iReturn = nativeMethods.ImageCalibration((uint)p1);
+			int iReturn = nativeMethods.ImageCalibration((uint)DeviceID);
 			return iReturn;
 		}
 		
-		public bool VxApiF8001(int p1, byte[] p2)
+		public bool VxApiF8001(int DeviceID, byte[] Firmware)
 		{
-			return nativeMethods.F8001(p1, p2);
+			return nativeMethods.WriteFw(DeviceID, Firmware);
 		}
 		
-		public bool VxApiF8002(int p1, byte[] p2)
+		public bool VxApiF8002(int DeviceID, byte[] Firmware)
 		{
-			return nativeMethods.F8002(p1, p2);
+			return nativeMethods.WriteFpga(DeviceID, Firmware);
 		}
 		
-		public bool VxApiF104(int p1)
+		public bool VxApiF104(int DeviceID)
 		{
-			return nativeMethods.F104(p1);
+			return nativeMethods.Reboot(DeviceID);
 		}
 
 		public int GetCurrentThreadId()
