@@ -46,13 +46,10 @@ namespace AlmeRia
             ScanChequeStatus objScanChequeStatus = new ScanChequeStatus();
             ScannerResponse ObjScanResp = new ScannerResponse();
 
-            int Qty = ObjScannr.NoOfInstruments;
-            object lockObj = new object();
-
             // Get the current docproc
             docproc = libdocprocsharp.DocumentProcessorBase.CurrentDocumentProcessor;
 
-            Root LoginRoot = new Root();
+            Root RequestRoot = new Root();
             requestMessage reqmsg = new requestMessage();
             message msg = new message();
             ClsLogging.writefile("ScannerDigiCheckAdaptive method started", ClsLogging.LogType.DigiCheckAdaptive_Process);
@@ -76,10 +73,8 @@ namespace AlmeRia
                 ObjScanResp.ScannerInfo = ObjScannr.ScannerInfo;
                 ObjScanResp.DepositRemarks = ObjScannr.DepositRemarks;
 
-                List<chequeScannedImageList> InScannedImgLst = new List<chequeScannedImageList>();
                 docproc = libdocprocsharp.DocumentProcessorBase.CurrentDocumentProcessor;
                 objInstrumentDetails = new InstrumentDetails();
-                chequeScannedImageList csil = new chequeScannedImageList();
 
                 // attach the doc people that we want the events from.
                 objAdaptiveForm.AttachEvent(docproc);
@@ -144,10 +139,10 @@ namespace AlmeRia
                             reqmsg.serviceName = "CHEQUECOLLECTION";
 
                             reqmsg.message = msg;
-                            LoginRoot.requestMessage = reqmsg;
+                            RequestRoot.requestMessage = reqmsg;
 
                             ClsApi objWebApi = new ClsApi();
-                            string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                            string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                             ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.DigiCheckAdaptive_Process);
                             curCount++;
 
@@ -180,10 +175,10 @@ namespace AlmeRia
                         reqmsg.serviceName = "CHEQUECOLLECTION";
 
                         reqmsg.message = msg;
-                        LoginRoot.requestMessage = reqmsg;
+                        RequestRoot.requestMessage = reqmsg;
 
                         ClsApi objWebApi = new ClsApi();
-                        string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                        string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                         ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.DigiCheckAdaptive_Process);
                     }
                 }
@@ -213,10 +208,10 @@ namespace AlmeRia
                     reqmsg.serviceName = "CHEQUECOLLECTION";
 
                     reqmsg.message = msg;
-                    LoginRoot.requestMessage = reqmsg;
+                    RequestRoot.requestMessage = reqmsg;
 
                     ClsApi objWebApi = new ClsApi();
-                    string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                    string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                     ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.DigiCheckAdaptive_Process);
                 }
 
@@ -237,7 +232,6 @@ namespace AlmeRia
         {
             // Canon CR120
             ScannerRequest ObjScannr = Newtonsoft.Json.JsonConvert.DeserializeObject<ScannerRequest>(objScannerReq);
-            String xml = string.Empty;
             ScanChequeStatus objScanChequeStatus = new ScanChequeStatus();
             ScannerResponse ObjScanResp = new ScannerResponse();
 
@@ -245,10 +239,9 @@ namespace AlmeRia
             object lockObj = new object();
 
             ClsScannerCanon ObjscannerCanon = new ClsScannerCanon();
-            Root LoginRoot = new Root();
+            Root RequestRoot = new Root();
             requestMessage reqmsg = new requestMessage();
             message msg = new message();
-            chequeScannedImageList csil = new chequeScannedImageList();
             ClsLogging.writefile("ScannerCanonCR120 method started", ClsLogging.LogType.Canon_Process);
             try
             {
@@ -339,10 +332,10 @@ namespace AlmeRia
                             reqmsg.serviceName = "CHEQUECOLLECTION";
 
                             reqmsg.message = msg;
-                            LoginRoot.requestMessage = reqmsg;
+                            RequestRoot.requestMessage = reqmsg;
 
                             ClsApi objWebApi = new ClsApi();
-                            string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                            string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                             ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.Canon_Process);
                             curCount++;
                         }
@@ -373,10 +366,10 @@ namespace AlmeRia
                         reqmsg.serviceName = "CHEQUECOLLECTION";
 
                         reqmsg.message = msg;
-                        LoginRoot.requestMessage = reqmsg;
+                        RequestRoot.requestMessage = reqmsg;
 
                         ClsApi objWebApi = new ClsApi();
-                        string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                        string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                         ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.Canon_Process);
                     }
                 }
@@ -414,7 +407,7 @@ namespace AlmeRia
         {
             // Eldalix VisionX
             EldalixDetails.lstEldalixDetails = null;
-            Root LoginRoot = new Root();
+            Root RequestRoot = new Root();
             requestMessage reqmsg = new requestMessage();
             message msg = new message();
             ClsLogging.writefile("ScannerEldalix method started", ClsLogging.LogType.Eldalix_Process);
@@ -471,10 +464,10 @@ namespace AlmeRia
                     reqmsg.serviceName = "CHEQUECOLLECTION";
 
                     reqmsg.message = msg;
-                    LoginRoot.requestMessage = reqmsg;
+                    RequestRoot.requestMessage = reqmsg;
 
                     ClsApi objWebApi = new ClsApi();
-                    string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(LoginRoot), InputParameter.authToken);
+                    string ApiResponse = objWebApi.ApiCall(Newtonsoft.Json.JsonConvert.SerializeObject(RequestRoot), InputParameter.authToken);
                     ClsLogging.writefile("Response from api is " + ApiResponse, ClsLogging.LogType.Eldalix_Process);
                     if (image != null)
                     {

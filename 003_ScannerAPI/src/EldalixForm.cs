@@ -24,7 +24,7 @@ namespace AlmeRia
         public bool ocravailable;
         public DeviceInformation currentdeviceinformation;        
         public int devicetype = 0;
-        public string devicetSerialNumber = string.Empty;
+        public string deviceSerialNumber = string.Empty;
         public string deviceandimagelocation = "";
         public List<ProcessedItems> itemList = new List<ProcessedItems>();
         public bool simulateMemoryLeak = false;
@@ -249,18 +249,18 @@ namespace AlmeRia
             for (int i = 1; i <= 80; i++)
             {
                 ClsLogging.writefile("--For loop start- "+Convert.ToString(i), ClsLogging.LogType.Eldalix_Process);
-                if (ActivityTractor.CurrentActivity == "ScanDone" || ActivityTractor.CurrentActivity == "Feeding" || ActivityTractor.CurrentActivity == "ChangeParameters")
+                if (ActivityTracker.CurrentActivity == "ScanDone" || ActivityTracker.CurrentActivity == "Feeding" || ActivityTracker.CurrentActivity == "ChangeParameters")
                 {
                     
 
-                    if (ActivityTractor.CurrentActivity == "Feeding")
+                    if (ActivityTracker.CurrentActivity == "Feeding")
                     {
 
                         ClsLogging.writefile("--Current status is feeding in scanner", ClsLogging.LogType.Eldalix_Process);
                         await Task.Delay(10000);
 
-                        ClsLogging.writefile("--Current status after 10 sec delay in scanner is" + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
-                        if (ActivityTractor.CurrentActivity == "Feeding")
+                        ClsLogging.writefile("--Current status after 10 sec delay in scanner is" + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                        if (ActivityTracker.CurrentActivity == "Feeding")
                         {
                             ClsLogging.writefile("--Waiting for cheque in scanner", ClsLogging.LogType.Eldalix_Process);
                             ClsLogging.writefile("================================================", ClsLogging.LogType.Eldalix_Process);
@@ -269,15 +269,15 @@ namespace AlmeRia
                         }
                         else
                         {
-                            ClsLogging.writefile("Feeding status changed in scanner, New status is" + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                            ClsLogging.writefile("Feeding status changed in scanner, New status is" + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
                         }
                     }
-                    if (ActivityTractor.CurrentActivity == "ChangeParameters")
+                    if (ActivityTracker.CurrentActivity == "ChangeParameters")
                     {
                         ClsLogging.writefile("--Current status is ChangeParameters in scanner", ClsLogging.LogType.Eldalix_Process);
                         await Task.Delay(5000);
-                        ClsLogging.writefile("--Current status after 5 sec delay in scanner is" + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
-                        if (ActivityTractor.CurrentActivity == "ChangeParameters")
+                        ClsLogging.writefile("--Current status after 5 sec delay in scanner is" + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                        if (ActivityTracker.CurrentActivity == "ChangeParameters")
                         {
 
                             ClsLogging.writefile("--Status of scanner not updating, please refresh scanner or insert cheque properly", ClsLogging.LogType.Eldalix_Process);
@@ -287,15 +287,15 @@ namespace AlmeRia
                         }
                         else
                         {
-                            ClsLogging.writefile("--ChangeParameters status changed in scanner, New status is" + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                            ClsLogging.writefile("--ChangeParameters status changed in scanner, New status is" + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
                          }
                     }
 
-                    if (ActivityTractor.CurrentActivity == "ScanDone")
+                    if (ActivityTracker.CurrentActivity == "ScanDone")
                     {
                         var CurrentTimeStamp = DateTime.Now;
-                        var diff = (CurrentTimeStamp) - ActivityTractor.ScanDoneTimeStamp;
-                        if ((ActivityTractor.CurrentActivity == "ScanDone") && diff.Seconds>4)
+                        var diff = (CurrentTimeStamp) - ActivityTracker.ScanDoneTimeStamp;
+                        if ((ActivityTracker.CurrentActivity == "ScanDone") && diff.Seconds>4)
                         {
                             ClsLogging.writefile("--Current status is ScanDone in scanner", ClsLogging.LogType.Eldalix_Process);
                             ClsLogging.writefile("--lstInstrumentDetailsEldalix count is " + Convert.ToString(lstInstrumentDetailsEldalix.Count), ClsLogging.LogType.Eldalix_Process);
@@ -319,7 +319,7 @@ namespace AlmeRia
                         }
                         ClsLogging.writefile("Timestamp diff is:- " + Convert.ToString(diff.Seconds), ClsLogging.LogType.Eldalix_Process);
 
-                        ClsLogging.writefile("--ScanDone status changed in scanner, New status is" + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                        ClsLogging.writefile("--ScanDone status changed in scanner, New status is" + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
 
                     }
                     ClsLogging.writefile("Cheque Scanning completed in eldalix form", ClsLogging.LogType.Eldalix_Process);
@@ -344,31 +344,31 @@ namespace AlmeRia
         {
             try
             {
-                ClsLogging.writefile("Current Activity in timer1_Tick is:- " + Convert.ToString(ActivityTractor.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
-                if (ActivityTractor.CurrentActivity == "ScanDone" || ActivityTractor.CurrentActivity == "Feeding" || ActivityTractor.CurrentActivity == "ChangeParameters")
+                ClsLogging.writefile("Current Activity in timer1_Tick is:- " + Convert.ToString(ActivityTracker.CurrentActivity), ClsLogging.LogType.Eldalix_Process);
+                if (ActivityTracker.CurrentActivity == "ScanDone" || ActivityTracker.CurrentActivity == "Feeding" || ActivityTracker.CurrentActivity == "ChangeParameters")
                 {
                     
                    
-                    if (ActivityTractor.CurrentActivity == "Feeding")
+                    if (ActivityTracker.CurrentActivity == "Feeding")
                     {
                             ClsLogging.writefile("Waiting for cheque in scanner", ClsLogging.LogType.Eldalix_Process);
                             ClsLogging.writefile("================================================", ClsLogging.LogType.Eldalix_Process);
                             visionAPIDotNetControl1.VxApiShutDown(deviceid);
                     }
-                    if (ActivityTractor.CurrentActivity == "ChangeParameters")
+                    if (ActivityTracker.CurrentActivity == "ChangeParameters")
                     {
                         System.Threading.Thread.Sleep(1000);
-                        if (ActivityTractor.CurrentActivity == "ChangeParameters")
+                        if (ActivityTracker.CurrentActivity == "ChangeParameters")
                         {
                             ClsLogging.writefile("Status of scanner not updating, please refresh scanner or insert cheque properly", ClsLogging.LogType.Eldalix_Process);
                             ClsLogging.writefile("================================================", ClsLogging.LogType.Eldalix_Process);
                             visionAPIDotNetControl1.VxApiShutDown(deviceid);
                         }
                     }
-                    if (ActivityTractor.CurrentActivity == "ScanDone")
+                    if (ActivityTracker.CurrentActivity == "ScanDone")
                     {
                             System.Threading.Thread.Sleep(1000);
-                            if (ActivityTractor.CurrentActivity == "ScanDone")
+                            if (ActivityTracker.CurrentActivity == "ScanDone")
                             {
                                 ClsLogging.writefile("lstInstrumentDetailsEldalix count is " + Convert.ToString(lstInstrumentDetailsEldalix.Count), ClsLogging.LogType.Eldalix_Process);
                                 ClsLogging.writefile("lstMicr count is " + Convert.ToString(lstMicr.Count), ClsLogging.LogType.Eldalix_Process);
@@ -418,10 +418,10 @@ namespace AlmeRia
                     {
                         deviceid = list.devices[devices].DeviceID;
                         devicetype = list.devices[devices].DeviceType;
-                        devicetSerialNumber = list.devices[devices].DeviceSerialNumber;
+                        deviceSerialNumber = list.devices[devices].DeviceSerialNumber;
                     }
                 }
-                int visionApiSelectDeviceReturn = visionAPIDotNetControl1.VxApiVApiSelectDevice(this.devicetSerialNumber, this.devicetype);
+                int visionApiSelectDeviceReturn = visionAPIDotNetControl1.VxApiVApiSelectDevice(this.deviceSerialNumber, this.devicetype);
                 deviceid = visionAPIDotNetControl1.VxApiStartup();
                 ClsLogging.writefile("ConnectScanner Method End", ClsLogging.LogType.Eldalix_Process);
             }
@@ -452,7 +452,7 @@ namespace AlmeRia
                     this.visionAPIDotNetControl1.VxApiOnline(deviceid);
 
                     ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);
-                    ActivityTractor.CurrentActivity = "Online";
+                    ActivityTracker.CurrentActivity = "Online";
                     ClsLogging.writefile("CurrentActivity set as Online", ClsLogging.LogType.Eldalix_Process);
                     Application.DoEvents();
                     if (InputParameter.bankCode == "033")
@@ -470,7 +470,7 @@ namespace AlmeRia
 
                     Thread.Sleep(2000);
                     ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);
-                    ActivityTractor.CurrentActivity = "Feeding";
+                    ActivityTracker.CurrentActivity = "Feeding";
                     ClsLogging.writefile("CurrentActivity set as Feeding", ClsLogging.LogType.Eldalix_Process);
                 }
             }
@@ -521,7 +521,7 @@ namespace AlmeRia
         }
         public void visionAPIDotNetControl1_DeviceNewDocumentEvent(object sender, VisionXAPIEventArgs e)
         {
-            ActivityTractor.CurrentActivity = "NewScan";
+            ActivityTracker.CurrentActivity = "NewScan";
             ClsLogging.writefile("DeviceNewDocumentEvent start", ClsLogging.LogType.Eldalix_Process);
             ProcessedItems item = new ProcessedItems();
             item.DocID = e.DocNumber;
@@ -548,7 +548,7 @@ namespace AlmeRia
         {
             ClsLogging.writefile("DeviceMicrAvailableEvent start", ClsLogging.LogType.Eldalix_Process);
             ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid),ClsLogging.LogType.Eldalix_Process);
-            ActivityTractor.CurrentActivity = "MicrScan";
+            ActivityTracker.CurrentActivity = "MicrScan";
             int docLen = visionAPIDotNetControl1.VxApiGetDocumentLength(deviceid, e.DocNumber);
             if (docLen != 0)
             {
@@ -562,11 +562,11 @@ namespace AlmeRia
 
                 ClsLogging.writefile("MICR :" + sv, ClsLogging.LogType.Eldalix_Process);
                 ClsLogging.writefile("MICR  for chq no  :"+Convert.ToString(CurrentChequeCount), ClsLogging.LogType.Eldalix_Process);
-                ActivityTractor.MicrNO = Convert.ToString(sv.Replace("<", "")) == null ? string.Empty : sv;
+                ActivityTracker.MicrNO = Convert.ToString(sv.Replace("<", "")) == null ? string.Empty : sv;
                 
-                if(!lstMicr.Contains(ActivityTractor.MicrNO) || string.IsNullOrEmpty(ActivityTractor.MicrNO))
+                if(!lstMicr.Contains(ActivityTracker.MicrNO) || string.IsNullOrEmpty(ActivityTracker.MicrNO))
                 {
-                    lstMicr.Add(ActivityTractor.MicrNO);
+                    lstMicr.Add(ActivityTracker.MicrNO);
                     ClsLogging.writefile("Micr no added in list. MicrList COunt is" + Convert.ToString(lstMicr.Count), ClsLogging.LogType.Eldalix_Process);
                 }
                 else
@@ -579,7 +579,7 @@ namespace AlmeRia
 
         public void visionAPIDotNetControl1_DeviceImagesReadyEvent(object sender, VisionXAPIImageReadyEventArgs e)
         {
-            ActivityTractor.CurrentActivity = "DeviceImagesReady";
+            ActivityTracker.CurrentActivity = "DeviceImagesReady";
             ClsLogging.writefile("DeviceImagesReadyEvent start", ClsLogging.LogType.Eldalix_Process);
             objInstrumentDetails = new InstrumentDetails();
             objInstrumentDetailsEldalix = new InstrumentDetailsEldalix();
@@ -681,7 +681,7 @@ namespace AlmeRia
         {
             try
             {
-                ActivityTractor.CurrentActivity = "SetItemOutput";
+                ActivityTracker.CurrentActivity = "SetItemOutput";
                 ClsLogging.writefile("DeviceSetItemOutputEvent start", ClsLogging.LogType.Eldalix_Process);
                 visionAPIDotNetControl1.VxApiSetPocket(deviceid, e.DocNumber, 1);
                 ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);
@@ -695,7 +695,7 @@ namespace AlmeRia
         }
         public void visionAPIDotNetControl1_DeviceDocumentInsidePocketEvent(object sender, VisionXAPIEventArgs e)
         {
-            ActivityTractor.CurrentActivity = "DocumentInsidePocket";
+            ActivityTracker.CurrentActivity = "DocumentInsidePocket";
             ClsLogging.writefile("Inside DeviceDocumentInsidePocketEvent", ClsLogging.LogType.Eldalix_Process);
             ClsLogging.writefile("Scanner status-chk : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);
         }
@@ -780,10 +780,10 @@ namespace AlmeRia
             ClsLogging.writefile("Scanner status : " + visionAPIDotNetControl1.VxApiGetDeviceStateString(deviceid), ClsLogging.LogType.Eldalix_Process);            
             ClsLogging.writefile("DeviceDocumentCompletedEvent end", ClsLogging.LogType.Eldalix_Process);
             CurrentChequeCount++;
-            ActivityTractor.CurrentActivity = "ScanDone";
+            ActivityTracker.CurrentActivity = "ScanDone";
             ClsLogging.writefile("CurrentActivity set as ScanDone", ClsLogging.LogType.Eldalix_Process);
             ClsLogging.writefile("===============================================================", ClsLogging.LogType.Eldalix_Process);
-            ActivityTractor.ScanDoneTimeStamp = DateTime.Now;
+            ActivityTracker.ScanDoneTimeStamp = DateTime.Now;
 
         }
         public void visionAPIDotNetControl1_DeviceMagCardEvent(object sender, VisionXAPIMagReadEventArgs e)

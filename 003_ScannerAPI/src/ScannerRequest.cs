@@ -33,7 +33,7 @@ namespace AlmeRia
         public static bool isChequeAvailable { get; set; }
     }
 
-    public static class ActivityTractor
+    public static class ActivityTracker
     {
         public static string CurrentActivity { get; set; }
         public static DateTime ScanDoneTimeStamp { get; set; }
