@@ -17,7 +17,7 @@ namespace AlmeRia
     public class AdaptiveForm : Form
     {
         public PictureBox[] defaultImages;
-        bool bInitEvents = InputParameter.scanStart ? false : true;
+        bool bInitEvents = !InputParameter.scanStart;
         public int defaultImageIndex = 0;
         public string endorseini;
         public string imageini;
@@ -337,7 +337,7 @@ namespace AlmeRia
                         {
                             try
                             {
-                                docBitmaps[0] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img1FrontPtr.ToPointer(), (long)((ulong)docproc.img1FrontSize))).ReadBytes((int)((ulong)docproc.img1FrontSize))) as Bitmap;
+                                docBitmaps[0] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img1FrontPtr.ToPointer(), (long)docproc.img1FrontSize)).ReadBytes((int)docproc.img1FrontSize)) as Bitmap;
                             }
                             catch (Exception ex)
                             {
@@ -349,7 +349,7 @@ namespace AlmeRia
                         {
                             try
                             {
-                                docBitmaps[1] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img2FrontPtr.ToPointer(), (long)((ulong)docproc.img2FrontSize))).ReadBytes((int)((ulong)docproc.img2FrontSize))) as Bitmap;
+                                docBitmaps[1] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img2FrontPtr.ToPointer(), (long)docproc.img2FrontSize)).ReadBytes((int)docproc.img2FrontSize)) as Bitmap;
                             }
                             catch (Exception ex)
                             {
@@ -361,7 +361,7 @@ namespace AlmeRia
                         {
                             try
                             {
-                                docBitmaps[2] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img1RearPtr.ToPointer(), (long)((ulong)docproc.img1RearSize))).ReadBytes((int)((ulong)docproc.img1RearSize))) as Bitmap;
+                                docBitmaps[2] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img1RearPtr.ToPointer(), (long)docproc.img1RearSize)).ReadBytes((int)docproc.img1RearSize)) as Bitmap;
                             }
                             catch (Exception ex)
                             {
@@ -373,7 +373,7 @@ namespace AlmeRia
                         {
                             try
                             {
-                                docBitmaps[3] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img2RearPtr.ToPointer(), (long)((ulong)docproc.img2RearSize))).ReadBytes((int)((ulong)docproc.img2RearSize))) as Bitmap;
+                                docBitmaps[3] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.img2RearPtr.ToPointer(), (long)docproc.img2RearSize)).ReadBytes((int)docproc.img2RearSize)) as Bitmap;
                             }
                             catch (Exception ex)
                             {
@@ -385,7 +385,7 @@ namespace AlmeRia
                         {
                             try
                             {
-                                docBitmaps[4] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.imgSnippetPtr.ToPointer(), (long)((ulong)docproc.imgSnippetSize))).ReadBytes((int)((ulong)docproc.imgSnippetSize))) as Bitmap;
+                                docBitmaps[4] = TiffHelper.TryFromData(new BinaryReader(new UnmanagedMemoryStream((byte*)docproc.imgSnippetPtr.ToPointer(), (long)docproc.imgSnippetSize)).ReadBytes((int)docproc.imgSnippetSize)) as Bitmap;
                             }
                             catch (Exception ex)
                             {
@@ -463,7 +463,7 @@ namespace AlmeRia
             try
             {
                 objScanChequeStatus.ChqResult = string.Empty;
-                objScanChequeStatus.ChqResult = "1" + '|' + "Success";
+                objScanChequeStatus.ChqResult = "1|Success";
                 InstrumentDetailsDigiCheckAdaptive.MICR = null;
                 InstrumentDetailsDigiCheckAdaptive.FrontImage = null;
                 InstrumentDetailsDigiCheckAdaptive.BackImage = null;

@@ -5,16 +5,12 @@ namespace AlmeRia
         public static string EncryptPassword(string EncryptionText)
         {
 
-            string decreptedPassword = Crypt.encrypt(EncryptionText);
-
-            return decreptedPassword;
+            return Crypt.encrypt(EncryptionText);
         }
 
         public static string DecryptPassword(string DecryptionText)
         {
-            string EncryptedPassword = Crypt.decrypt(DecryptionText);
-
-            return EncryptedPassword;
+            return Crypt.decrypt(DecryptionText);
         }
 
     }
