@@ -425,9 +425,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pStartUp = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StartUp@@YGKPAUHWND__@@I@Z"));
             StartUpFunc StartUp = (StartUpFunc)Marshal.GetDelegateForFunctionPointer(pStartUp, typeof(StartUpFunc));
-            int DeviceId = 0;
-            DeviceId = StartUp(handle, SorterMessage);
-            return DeviceId;
+            return StartUp(handle, SorterMessage);
         }
 
         public int ShutDown(int deviceid)
@@ -439,9 +437,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pShutDown = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ShutDown@@YGHK@Z"));
             ShutDownFunc ShutDown = (ShutDownFunc)Marshal.GetDelegateForFunctionPointer(pShutDown, typeof(ShutDownFunc));
-            int DeviceId = 0;
-            DeviceId = ShutDown(deviceid);
-            return DeviceId;
+            return ShutDown(deviceid);
         }
 
         public int UpgradeIDCard(int deviceid, IntPtr pIDCardUpgrade, int Len)
@@ -453,9 +449,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pUpgradeIDCard = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?UpgradeIDCard@@YGHKPAEK@Z"));
             UpgradeIDCardFunc UpgradeIDCard = (UpgradeIDCardFunc)Marshal.GetDelegateForFunctionPointer(pUpgradeIDCard, typeof(UpgradeIDCardFunc));
-            int DeviceId = 0;
-            DeviceId = UpgradeIDCard(deviceid, pIDCardUpgrade, Len);
-            return DeviceId;
+            return UpgradeIDCard(deviceid, pIDCardUpgrade, Len);
         }
 
         public int GetDeviceState(int deviceid, ref int pdwDeviceState)
@@ -467,9 +461,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDeviceState = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceState@@YGHKPAK@Z"));
             GetDeviceStateFunc GetDeviceState = (GetDeviceStateFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceState, typeof(GetDeviceStateFunc));
-            int DeviceId = 0;
-            DeviceId = GetDeviceState(deviceid, ref pdwDeviceState);
-            return DeviceId;
+            return GetDeviceState(deviceid, ref pdwDeviceState);
         }
 
         public int SetDeviceParameters(int DeviceID, NativeDeviceParameters DeviceParam)
@@ -481,9 +473,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSetDeviceParameters = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetDeviceParameters@@YGHKU_DeviceParameters@@@Z"));
             SetDeviceParametersFunc SetDeviceParameters = (SetDeviceParametersFunc)Marshal.GetDelegateForFunctionPointer(pSetDeviceParameters, typeof(SetDeviceParametersFunc));
-            int DeviceId = 0;
-            DeviceId = SetDeviceParameters(DeviceID, DeviceParam);
-            return DeviceId;
+            return SetDeviceParameters(DeviceID, DeviceParam);
         }
 
         public int GetApiRelease(IntPtr sVersion, int MaxLen)
@@ -495,9 +485,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetApiRelease = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiRelease@@YGHPADE@Z"));
             GetApiReleaseFunc GetApiRelease = (GetApiReleaseFunc)Marshal.GetDelegateForFunctionPointer(pGetApiRelease, typeof(GetApiReleaseFunc));
-            int DeviceId = 0;
-            DeviceId = GetApiRelease(sVersion, MaxLen);
-            return DeviceId;
+            return GetApiRelease(sVersion, MaxLen);
         }
 
         public int GetEngineApiRelease(int devicetype, IntPtr sVersion, int MaxLen)
@@ -509,9 +497,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetEngineApiRelease = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiRelease@@YGHHPADE@Z"));
             GetEngineApiReleaseFunc GetEngineApiRelease = (GetEngineApiReleaseFunc)Marshal.GetDelegateForFunctionPointer(pGetEngineApiRelease, typeof(GetEngineApiReleaseFunc));
-            int DeviceId = 0;
-            DeviceId = GetEngineApiRelease(devicetype, sVersion, MaxLen);
-            return DeviceId;
+            return GetEngineApiRelease(devicetype, sVersion, MaxLen);
         }
 
         public int GetDriverRelease(IntPtr sVersion, int MaxLen)
@@ -523,9 +509,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDriverRelease = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDriverRelease@@YGHPADE@Z"));
             GetDriverReleaseFunc GetDriverRelease = (GetDriverReleaseFunc)Marshal.GetDelegateForFunctionPointer(pGetDriverRelease, typeof(GetDriverReleaseFunc));
-            int DeviceId = 0;
-            DeviceId = GetDriverRelease(sVersion, MaxLen);
-            return DeviceId;
+            return GetDriverRelease(sVersion, MaxLen);
         }
 
         public int GetFwVersion(int DeviceID, IntPtr sVersion, int MaxLen)
@@ -537,9 +521,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetFwVersion = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetFwVersion@@YGHKPADE@Z"));
             GetFwVersionFunc GetFwVersion = (GetFwVersionFunc)Marshal.GetDelegateForFunctionPointer(pGetFwVersion, typeof(GetFwVersionFunc));
-            int DeviceId = 0;
-            DeviceId = GetFwVersion(DeviceID, sVersion, MaxLen);
-            return DeviceId;
+            return GetFwVersion(DeviceID, sVersion, MaxLen);
         }
 
         public int GetApiError(ref int pdwError)
@@ -551,9 +533,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetApiError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiError@@YGHPAK@Z"));
             GetApiErrorFunc GetApiError = (GetApiErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetApiError, typeof(GetApiErrorFunc));
-            int DeviceId = 0;
-            DeviceId = GetApiError(ref pdwError);
-            return DeviceId;
+            return GetApiError(ref pdwError);
         }
 
         public int GetApiErrorString(IntPtr pcErrorString, int MaxLen)
@@ -565,9 +545,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetApiErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiErrorString@@YGHPADH@Z"));
             GetApiErrorStringFunc GetApiErrorString = (GetApiErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetApiErrorString, typeof(GetApiErrorStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetApiErrorString(pcErrorString, MaxLen);
-            return DeviceId;
+            return GetApiErrorString(pcErrorString, MaxLen);
         }
 
         public int GetEngineApiError(int devicetype, ref int pdwError)
@@ -579,9 +557,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetEngineApiError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiError@@YGHHPAK@Z"));
             GetEngineApiErrorFunc GetEngineApiError = (GetEngineApiErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetEngineApiError, typeof(GetEngineApiErrorFunc));
-            int DeviceId = 0;
-            DeviceId = GetEngineApiError(devicetype, ref pdwError);
-            return DeviceId;
+            return GetEngineApiError(devicetype, ref pdwError);
         }
 
         public int GetEngineApiErrorString(int devicetype, IntPtr pcErrorString, int MaxLen)
@@ -593,9 +569,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetEngineApiErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiErrorString@@YGHHPADH@Z"));
             GetEngineApiErrorStringFunc GetEngineApiErrorString = (GetEngineApiErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetEngineApiErrorString, typeof(GetEngineApiErrorStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetEngineApiErrorString(devicetype, pcErrorString, MaxLen);
-            return DeviceId;
+            return GetEngineApiErrorString(devicetype, pcErrorString, MaxLen);
         }
 
         public int GetUsbError(int DeviceID, ref int pdwError)
@@ -607,9 +581,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetUsbError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetUsbError@@YGHKPAK@Z"));
             GetUsbErrorFunc GetUsbError = (GetUsbErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetUsbError, typeof(GetUsbErrorFunc));
-            int DeviceId = 0;
-            DeviceId = GetUsbError(DeviceID, ref pdwError);
-            return DeviceId;
+            return GetUsbError(DeviceID, ref pdwError);
         }
 
         public int GetUsbErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -621,9 +593,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetUsbErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetUsbErrorString@@YGHKPADH@Z"));
             GetUsbErrorStringFunc GetUsbErrorString = (GetUsbErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetUsbErrorString, typeof(GetUsbErrorStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetUsbErrorString(DeviceID, pcErrorString, MaxLen);
-            return DeviceId;
+            return GetUsbErrorString(DeviceID, pcErrorString, MaxLen);
         }
 
         public int GetDeviceError(int DeviceID, ref int pdwError)
@@ -635,9 +605,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDeviceError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceError@@YGHKPAK@Z"));
             GetDeviceErrorFunc GetDeviceError = (GetDeviceErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceError, typeof(GetDeviceErrorFunc));
-            int DeviceId = 0;
-            DeviceId = GetDeviceError(DeviceID, ref pdwError);
-            return DeviceId;
+            return GetDeviceError(DeviceID, ref pdwError);
         }
 
         public int GetDeviceErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -649,9 +617,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDeviceErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceErrorString@@YGHKPADH@Z"));
             GetDeviceErrorStringFunc GetDeviceErrorString = (GetDeviceErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceErrorString, typeof(GetDeviceErrorStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetDeviceErrorString(DeviceID, pcErrorString, MaxLen);
-            return DeviceId;
+            return GetDeviceErrorString(DeviceID, pcErrorString, MaxLen);
         }
 
         public int GetSorterError(int DeviceID, ref int pdwError)
@@ -663,9 +629,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetSorterError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterError@@YGHKPAK@Z"));
             GetSorterErrorFunc GetSorterError = (GetSorterErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetSorterError, typeof(GetSorterErrorFunc));
-            int DeviceId = 0;
-            DeviceId = GetSorterError(DeviceID, ref pdwError);
-            return DeviceId;
+            return GetSorterError(DeviceID, ref pdwError);
         }
 
         public int GetSorterErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -677,9 +641,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetSorterErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterErrorString@@YGHKPADH@Z"));
             GetSorterErrorStringFunc GetSorterErrorString = (GetSorterErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetSorterErrorString, typeof(GetSorterErrorStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetSorterErrorString(DeviceID, pcErrorString, MaxLen);
-            return DeviceId;
+            return GetSorterErrorString(DeviceID, pcErrorString, MaxLen);
         }
 
         public int SetMaxDPM(int DeviceID, int Dpm)
@@ -691,9 +653,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSetMaxDPM = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetMaxDPM@@YGHKH@Z"));
             SetMaxDpmFunc SetMaxDPM = (SetMaxDpmFunc)Marshal.GetDelegateForFunctionPointer(pSetMaxDPM, typeof(SetMaxDpmFunc));
-            int DeviceId = 0;
-            DeviceId = SetMaxDPM(DeviceID, Dpm);
-            return DeviceId;
+            return SetMaxDPM(DeviceID, Dpm);
         }
 
         public int GetMaxDPM(int DeviceID, ref int Dpm)
@@ -705,9 +665,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetMaxDPM = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMaxDPM@@YGHKPAH@Z"));
             GetMaxDpmFunc GetMaxDPM = (GetMaxDpmFunc)Marshal.GetDelegateForFunctionPointer(pGetMaxDPM, typeof(GetMaxDpmFunc));
-            int DeviceId = 0;
-            DeviceId = GetMaxDPM(DeviceID, ref Dpm);
-            return DeviceId;
+            return GetMaxDPM(DeviceID, ref Dpm);
         }
 
         public int GetSerialNumber(int DeviceID, IntPtr pSerialNumber, int MaxLen)
@@ -719,9 +677,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetSerialNumber = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSerialNumber@@YGHKPADE@Z"));
             GetSerialNumberFunc GetSerialNumber = (GetSerialNumberFunc)Marshal.GetDelegateForFunctionPointer(pGetSerialNumber, typeof(GetSerialNumberFunc));
-            int DeviceId = 0;
-            DeviceId = GetSerialNumber(DeviceID, pSerialNumber, MaxLen);
-            return DeviceId;
+            return GetSerialNumber(DeviceID, pSerialNumber, MaxLen);
         }
 
         public int ReadCryptedIDCard(int DeviceID, IntPtr pIDCard, ref int pLen)
@@ -733,9 +689,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pReadCryptedIDCard = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ReadCryptedIDCard@@YGHKPAE0@Z"));
             ReadCryptedIDCardFunc ReadCryptedIDCard = (ReadCryptedIDCardFunc)Marshal.GetDelegateForFunctionPointer(pReadCryptedIDCard, typeof(ReadCryptedIDCardFunc));
-            int DeviceId = 0;
-            DeviceId = ReadCryptedIDCard(DeviceID, pIDCard, ref pLen);
-            return DeviceId;
+            return ReadCryptedIDCard(DeviceID, pIDCard, ref pLen);
         }
 
         public int GetIDCardDescription(int DeviceID, ref IntPtr pDescription, ref int pLen, ref NativeDevices Devices)
@@ -747,9 +701,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetIDCardDescription = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIDCardDescription@@YGHKPAPADPAHPAU_tagDevices@@@Z"));
             GetIDCardDescriptionFunc GetIDCardDescription = (GetIDCardDescriptionFunc)Marshal.GetDelegateForFunctionPointer(pGetIDCardDescription, typeof(GetIDCardDescriptionFunc));
-            int DeviceId = 0;
-            DeviceId = GetIDCardDescription(DeviceID, ref pDescription, ref pLen, ref Devices);
-            return DeviceId;
+            return GetIDCardDescription(DeviceID, ref pDescription, ref pLen, ref Devices);
         }
 
         public int GetDeviceStateString(int DeviceID, IntPtr pcDeviceStateString, int MaxLen)
@@ -761,9 +713,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDeviceStateString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceStateString@@YGHKPADH@Z"));
             GetDeviceStateStringFunc GetDeviceStateString = (GetDeviceStateStringFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceStateString, typeof(GetDeviceStateStringFunc));
-            int DeviceId = 0;
-            DeviceId = GetDeviceStateString(DeviceID, pcDeviceStateString, MaxLen);
-            return DeviceId;
+            return GetDeviceStateString(DeviceID, pcDeviceStateString, MaxLen);
         }
 
         public int OnLine(int DeviceID)
@@ -776,9 +726,7 @@ namespace Eldalix.VisionAPI
             IntPtr pOnLine = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?OnLine@@YGHK@Z"));
             OnLineFunc OnLine = (OnLineFunc)Marshal.GetDelegateForFunctionPointer(pOnLine, typeof(OnLineFunc));
 
-            int DeviceId = 0;
-            DeviceId = OnLine(DeviceID);
-            return DeviceId;
+            return OnLine(DeviceID);
         }
 
         public int ChangeParameters(int DeviceID)
@@ -791,9 +739,7 @@ namespace Eldalix.VisionAPI
             IntPtr pChangeParameters = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ChangeParameters@@YGHK@Z"));
             ChangeParametersFunc ChangeParameters = (ChangeParametersFunc)Marshal.GetDelegateForFunctionPointer(pChangeParameters, typeof(ChangeParametersFunc));
 
-            int DeviceId = 0;
-            DeviceId = ChangeParameters(DeviceID);
-            return DeviceId;
+            return ChangeParameters(DeviceID);
         }
 
         public int SetSorterParameter(int DeviceID, int unParamId, int unParamValue)
@@ -806,9 +752,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetSorterParameter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetSorterParameter@@YGHKGG@Z"));
             SetSorterParameterFunc SetSorterParameter = (SetSorterParameterFunc)Marshal.GetDelegateForFunctionPointer(pSetSorterParameter, typeof(SetSorterParameterFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetSorterParameter(DeviceID, unParamId, unParamValue);
-            return DeviceId;
+            return SetSorterParameter(DeviceID, unParamId, unParamValue);
         }
 
         public int GetSorterParameter(int DeviceID, int unParamId, IntPtr pParamStruct)
@@ -821,9 +765,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetSorterParameter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterParameter@@YGHKGPAU_AParameter@@@Z"));
             GetSorterParameterFunc GetSorterParameter = (GetSorterParameterFunc)Marshal.GetDelegateForFunctionPointer(pGetSorterParameter, typeof(GetSorterParameterFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetSorterParameter(DeviceID, unParamId, pParamStruct);
-            return DeviceId;
+            return GetSorterParameter(DeviceID, unParamId, pParamStruct);
         }
 
         public int GetDeviceParameters(int DeviceID, IntPtr DeviceParam)
@@ -835,9 +777,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDeviceParameters = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceParameters@@YGHKPAU_DeviceParameters@@@Z"));
             GetDeviceParametersFunc GetDeviceParameters = (GetDeviceParametersFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceParameters, typeof(GetDeviceParametersFunc));
-            int DeviceId = 0;
-            DeviceId = GetDeviceParameters(DeviceID, DeviceParam);
-            return DeviceId;
+            return GetDeviceParameters(DeviceID, DeviceParam);
         }
 
         public int StartFeeding(int DeviceID)
@@ -849,9 +789,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pStartFeeding = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StartFeeding@@YGHK@Z"));
             StartFeedingFunc StartFeeding = (StartFeedingFunc)Marshal.GetDelegateForFunctionPointer(pStartFeeding, typeof(StartFeedingFunc));
-            int DeviceId = 0;
-            DeviceId = StartFeeding(DeviceID);
-            return DeviceId;
+            return StartFeeding(DeviceID);
         }
 
         public int StopFeeding(int DeviceID)
@@ -863,9 +801,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pStopFeeding = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StopFeeding@@YGHK@Z"));
             StopFeedingFunc StopFeeding = (StopFeedingFunc)Marshal.GetDelegateForFunctionPointer(pStopFeeding, typeof(StopFeedingFunc));
-            int DeviceId = 0;
-            DeviceId = StopFeeding(DeviceID);
-            return DeviceId;
+            return StopFeeding(DeviceID);
         }
         public int FreeTrack(int DeviceID, int ucPocket)
         {
@@ -877,9 +813,7 @@ namespace Eldalix.VisionAPI
             IntPtr pFreeTrack = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeTrack@@YGHKE@Z"));
             FreeTrackFunc FreeTrack = (FreeTrackFunc)Marshal.GetDelegateForFunctionPointer(pFreeTrack, typeof(FreeTrackFunc));
 
-            int DeviceId = 0;
-            DeviceId = FreeTrack(DeviceID, ucPocket);
-            return DeviceId;
+            return FreeTrack(DeviceID, ucPocket);
         }
         public int SetPocket(int DeviceID, int dwDocId, int ucPocket)
         {
@@ -891,9 +825,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetPocket = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetPocket@@YGHKKE@Z"));
             SetPocketFunc SetPocket = (SetPocketFunc)Marshal.GetDelegateForFunctionPointer(pSetPocket, typeof(SetPocketFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetPocket(DeviceID, dwDocId, ucPocket);
-            return DeviceId;
+            return SetPocket(DeviceID, dwDocId, ucPocket);
         }
 
         public int GetDocumentLength(int DeviceID, int dwDocId, ref int pdwDocLength)
@@ -905,9 +837,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pGetDocumentLength = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDocumentLength@@YGHKKPAK@Z"));
             GetDocumentLengthFunc GetDocumentLength = (GetDocumentLengthFunc)Marshal.GetDelegateForFunctionPointer(pGetDocumentLength, typeof(GetDocumentLengthFunc));
-            int DeviceId = 0;
-            DeviceId = GetDocumentLength(DeviceID, dwDocId, ref pdwDocLength);
-            return DeviceId;
+            return GetDocumentLength(DeviceID, dwDocId, ref pdwDocLength);
         }
 
         public int GetMicrCodeline(int DeviceID, IntPtr pcDestination, int dwMaxLength)
@@ -920,9 +850,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetMicrCodeline = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMicrCodeline@@YGHKPADK@Z"));
             GetMicrCodelineFunc GetMicrCodeline = (GetMicrCodelineFunc)Marshal.GetDelegateForFunctionPointer(pGetMicrCodeline, typeof(GetMicrCodelineFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetMicrCodeline(DeviceID, pcDestination, dwMaxLength);
-            return DeviceId;
+            return GetMicrCodeline(DeviceID, pcDestination, dwMaxLength);
         }
 
         public int GetMicrCodelineEx(int DeviceID, IntPtr pcDestination, int dwMaxLength, ref int RejectCount, ref int OcrFixed, ref int WaveLevel)
@@ -935,9 +863,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetMicrCodelineEx = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMicrCodelineEx@@YGHKPADKPAH11@Z"));
             GetMicrCodelineExFunc GetMicrCodelineEx = (GetMicrCodelineExFunc)Marshal.GetDelegateForFunctionPointer(pGetMicrCodelineEx, typeof(GetMicrCodelineExFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetMicrCodelineEx(DeviceID, pcDestination, dwMaxLength, ref RejectCount, ref OcrFixed, ref WaveLevel);
-            return DeviceId;
+            return GetMicrCodelineEx(DeviceID, pcDestination, dwMaxLength, ref RejectCount, ref OcrFixed, ref WaveLevel);
         }
 
         public int GetOCRCodeline(int DeviceID, IntPtr pBmp, IntPtr pDestString, int StringLen, int Font, int Threshold)
@@ -950,9 +876,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetOCRCodeline = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetOCRCodeline@@YGHKPAEPADKHH@Z"));
             GetOCRCodelineFunc GetOCRCodeline = (GetOCRCodelineFunc)Marshal.GetDelegateForFunctionPointer(pGetOCRCodeline, typeof(GetOCRCodelineFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetOCRCodeline(DeviceID, pBmp, pDestString, StringLen, Font, Threshold);
-            return DeviceId;
+            return GetOCRCodeline(DeviceID, pBmp, pDestString, StringLen, Font, Threshold);
         }
 
         public int FreeImagesBuffer(IntPtr ImageStruct)
@@ -965,9 +889,7 @@ namespace Eldalix.VisionAPI
             IntPtr pFreeImagesBuffer = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeImagesBuffer@@YGHPAU_ImagesStruct@@@Z"));
             FreeImagesBufferFunc FreeImagesBuffer = (FreeImagesBufferFunc)Marshal.GetDelegateForFunctionPointer(pFreeImagesBuffer, typeof(FreeImagesBufferFunc));
 
-            int DeviceId = 0;
-            DeviceId = FreeImagesBuffer(ImageStruct);
-            return DeviceId;
+            return FreeImagesBuffer(ImageStruct);
         }
 
         public int FreeSnippetBuffer(IntPtr ImageStruct)
@@ -979,9 +901,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pFreeSnippetBuffer = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeSnippetBuffer@@YGHPAU_ImagesStruct@@@Z"));
             FreeSnippetBufferFunc FreeSnippetBuffer = (FreeSnippetBufferFunc)Marshal.GetDelegateForFunctionPointer(pFreeSnippetBuffer, typeof(FreeSnippetBufferFunc));
-            int DeviceId = 0;
-            DeviceId = FreeSnippetBuffer(ImageStruct);
-            return DeviceId;
+            return FreeSnippetBuffer(ImageStruct);
         }
 
 
@@ -996,9 +916,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetImageAdjustment = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetImageAdjustment@@YGHKHHH@Z"));
             SetImageAdjustmentFunc SetImageAdjustment = (SetImageAdjustmentFunc)Marshal.GetDelegateForFunctionPointer(pSetImageAdjustment, typeof(SetImageAdjustmentFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetImageAdjustment(DeviceID, Contrast, Brightness, Front);
-            return DeviceId;
+            return SetImageAdjustment(DeviceID, Contrast, Brightness, Front);
         }
 
         public int SetAGPLines(int DeviceID, int Lines)
@@ -1011,9 +929,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetAGPLines = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetAGPLines@@YGHKE@Z"));
             SetAGPLinesFunc SetAGPLines = (SetAGPLinesFunc)Marshal.GetDelegateForFunctionPointer(pSetAGPLines, typeof(SetAGPLinesFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetAGPLines(DeviceID, Lines);
-            return DeviceId;
+            return SetAGPLines(DeviceID, Lines);
         }
 
         public int SetFeederLimit(int DeviceID, int Limit)
@@ -1026,9 +942,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetFeederLimit = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFeederLimit@@YGHKE@Z"));
             SetFeederLimitFunc SetFeederLimit = (SetFeederLimitFunc)Marshal.GetDelegateForFunctionPointer(pSetFeederLimit, typeof(SetFeederLimitFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetFeederLimit(DeviceID, Limit);
-            return DeviceId;
+            return SetFeederLimit(DeviceID, Limit);
         }
 
         public int SetHandDropDly(int DeviceID, int Dly)
@@ -1041,9 +955,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetHandDropDly = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetHandDropDly@@YGHKK@Z"));
             SetHandDropDlyFunc SetHandDropDly = (SetHandDropDlyFunc)Marshal.GetDelegateForFunctionPointer(pSetHandDropDly, typeof(SetHandDropDlyFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetHandDropDly(DeviceID, Dly);
-            return DeviceId;
+            return SetHandDropDly(DeviceID, Dly);
         }
 
         public int ReadPrinterDropsCounter(int DeviceID, ref int pdwDropsCounter)
@@ -1055,9 +967,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pReadPrinterDropsCounter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ReadPrinterDropsCounter@@YGHKPAK@Z"));
             ReadPrinterDropsCounterFunc ReadPrinterDropsCounter = (ReadPrinterDropsCounterFunc)Marshal.GetDelegateForFunctionPointer(pReadPrinterDropsCounter, typeof(ReadPrinterDropsCounterFunc));
-            int DeviceId = 0;
-            DeviceId = ReadPrinterDropsCounter(DeviceID, ref pdwDropsCounter);
-            return DeviceId;
+            return ReadPrinterDropsCounter(DeviceID, ref pdwDropsCounter);
         }
 
         public int ResetPrinterDropsCounter(int DeviceID)
@@ -1070,9 +980,7 @@ namespace Eldalix.VisionAPI
             IntPtr pResetPrinterDropsCounter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ResetPrinterDropsCounter@@YGHK@Z"));
             ResetPrinterDropsCounterFunc ResetPrinterDropsCounter = (ResetPrinterDropsCounterFunc)Marshal.GetDelegateForFunctionPointer(pResetPrinterDropsCounter, typeof(ResetPrinterDropsCounterFunc));
 
-            int DeviceId = 0;
-            DeviceId = ResetPrinterDropsCounter(DeviceID);
-            return DeviceId;
+            return ResetPrinterDropsCounter(DeviceID);
         }
 
         public int GetAvailablePockets(int DeviceID, ref int pucPockets)
@@ -1085,9 +993,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetAvailablePockets = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetAvailablePockets@@YGHKPAE@Z"));
             GetAvailablePocketsFunc GetAvailablePockets = (GetAvailablePocketsFunc)Marshal.GetDelegateForFunctionPointer(pGetAvailablePockets, typeof(GetAvailablePocketsFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetAvailablePockets(DeviceID, ref pucPockets);
-            return DeviceId;
+            return GetAvailablePockets(DeviceID, ref pucPockets);
         }
 
         public int SetMaxPocket(int DeviceID, int Pocket)
@@ -1100,9 +1006,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetMaxPocket = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetMaxPocket@@YGHKE@Z"));
             SetMaxPocketFunc SetMaxPocket = (SetMaxPocketFunc)Marshal.GetDelegateForFunctionPointer(pSetMaxPocket, typeof(SetMaxPocketFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetMaxPocket(DeviceID, Pocket);
-            return DeviceId;
+            return SetMaxPocket(DeviceID, Pocket);
         }
 
 
@@ -1115,9 +1019,9 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pIsFeederEmpty = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?IsFeederEmpty@@YGHKPAH@Z"));
             IsFeederEmptyFunc IsFeederEmpty = (IsFeederEmptyFunc)Marshal.GetDelegateForFunctionPointer(pIsFeederEmpty, typeof(IsFeederEmptyFunc));
-            int DeviceId = 0;
+            int result = 0;
             int tempVal = 0;
-            DeviceId = IsFeederEmpty(DeviceID, ref tempVal);
+            result = IsFeederEmpty(DeviceID, ref tempVal);
             if (tempVal == 1)
                 return true;
             else
@@ -1135,14 +1039,14 @@ namespace Eldalix.VisionAPI
             IntPtr pIsTrackFree = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?IsTrackFree@@YGHKPAH@Z"));
             IsTrackFreeFunc IsTrackFree = (IsTrackFreeFunc)Marshal.GetDelegateForFunctionPointer(pIsTrackFree, typeof(IsTrackFreeFunc));
 
-            int DeviceId = 0;
+            int result = 0;
             int tempVal = 0;
             IntPtr ptrVal = Marshal.AllocHGlobal(Marshal.SizeOf(tempVal));
             Marshal.WriteInt32(ptrVal, tempVal);
 
-            DeviceId = IsTrackFree(DeviceID, ptrVal);
+            result = IsTrackFree(DeviceID, ptrVal);
 
-            if (DeviceId == 0)
+            if (result == 0)
             {
                 return false;
             }
@@ -1164,9 +1068,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiGetVersion = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetVersion@@YGKPADK@Z"));
             VApiGetVersionFunc VApiGetVersion = (VApiGetVersionFunc)Marshal.GetDelegateForFunctionPointer(pVApiGetVersion, typeof(VApiGetVersionFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiGetVersion(sVersion, MaxLen);
-            return DeviceId;
+            return VApiGetVersion(sVersion, MaxLen);
         }
 
         public int VApiSetDeviceEngine(int EngineSelector)
@@ -1179,9 +1081,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiSetDeviceEngine = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiSetDeviceEngine@@YGKK@Z"));
             VApiSetDeviceEngineFunc VApiSetDeviceEngine = (VApiSetDeviceEngineFunc)Marshal.GetDelegateForFunctionPointer(pVApiSetDeviceEngine, typeof(VApiSetDeviceEngineFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiSetDeviceEngine(EngineSelector);
-            return DeviceId;
+            return VApiSetDeviceEngine(EngineSelector);
         }
 
         public int VApiGetError()
@@ -1194,9 +1094,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiGetError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetError@@YGKXZ"));
             VApiGetErrorFunc VApiGetError = (VApiGetErrorFunc)Marshal.GetDelegateForFunctionPointer(pVApiGetError, typeof(VApiGetErrorFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiGetError();
-            return DeviceId;
+            return VApiGetError();
         }
 
         public int VApiGetErrorString(int ErrorCode, IntPtr sErrorString, int MaxLen)
@@ -1209,9 +1107,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiGetErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetErrorString@@YGKKPADH@Z"));
             VApiGetErrorStringFunc VApiGetErrorString = (VApiGetErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pVApiGetErrorString, typeof(VApiGetErrorStringFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiGetErrorString(ErrorCode, sErrorString, MaxLen);
-            return DeviceId;
+            return VApiGetErrorString(ErrorCode, sErrorString, MaxLen);
         }
 
 
@@ -1243,9 +1139,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetDocumentType = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDocumentType@@YGHKKPAK@Z"));
             GetDocumentTypeFunc GetDocumentType = (GetDocumentTypeFunc)Marshal.GetDelegateForFunctionPointer(pGetDocumentType, typeof(GetDocumentTypeFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetDocumentType(DeviceID, DocID, ref DocType);
-            return DeviceId;
+            return GetDocumentType(DeviceID, DocID, ref DocType);
         }
 
         public int GetMagCardResult(int DeviceID, IntPtr sResult, int BufferLen)
@@ -1258,9 +1152,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetMagCardResult = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMagCardResult@@YGHKPADK@Z"));
             GetMagCardResultFunc GetMagCardResult = (GetMagCardResultFunc)Marshal.GetDelegateForFunctionPointer(pGetMagCardResult, typeof(GetMagCardResultFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetMagCardResult(DeviceID, sResult, BufferLen);
-            return DeviceId;
+            return GetMagCardResult(DeviceID, sResult, BufferLen);
         }
 
         public int EnableFranking(int DeviceID, int TrailingEdgeAlignment, int StartPosition)
@@ -1273,9 +1165,7 @@ namespace Eldalix.VisionAPI
             IntPtr pEnableFranking = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?EnableFranking@@YGHKKK@Z"));
             EnabledFrankingFunc EnableFranking = (EnabledFrankingFunc)Marshal.GetDelegateForFunctionPointer(pEnableFranking, typeof(EnabledFrankingFunc));
 
-            int DeviceId = 0;
-            DeviceId = EnableFranking(DeviceID, TrailingEdgeAlignment, StartPosition);
-            return DeviceId;
+            return EnableFranking(DeviceID, TrailingEdgeAlignment, StartPosition);
         }
 
         public int GetHistoricalCounter(int DeviceID, int CounterID, ref int pValue)
@@ -1288,9 +1178,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetHistoricalCounter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetHistoricalCounter@@YGHKKPAK@Z"));
             GetHistoricalCounterFunc GetHistoricalCounter = (GetHistoricalCounterFunc)Marshal.GetDelegateForFunctionPointer(pGetHistoricalCounter, typeof(GetHistoricalCounterFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetHistoricalCounter(DeviceID, CounterID, ref pValue);
-            return DeviceId;
+            return GetHistoricalCounter(DeviceID, CounterID, ref pValue);
         }
 
         public int ResetHistoricalCounter(int DeviceID, int CounterID)
@@ -1302,9 +1190,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pResetHistoricalCounter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ResetHistoricalCounter@@YGHKK@Z"));
             ResetHistoricalCounterFunc ResetHistoricalCounter = (ResetHistoricalCounterFunc)Marshal.GetDelegateForFunctionPointer(pResetHistoricalCounter, typeof(ResetHistoricalCounterFunc));
-            int DeviceId = 0;
-            DeviceId = ResetHistoricalCounter(DeviceID, CounterID);
-            return DeviceId;
+            return ResetHistoricalCounter(DeviceID, CounterID);
         }
 
         public int GetPrinterCartridgeInfo(int DeviceID, ref bool pInserted, ref int pCartridgeID)
@@ -1317,9 +1203,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetPrinterCartridgeInfo = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetPrinterCartridgeInfo@@YGHKPAHPAK@Z"));
             GetPrinterCartridgeInfoFunc GetPrinterCartridgeInfo = (GetPrinterCartridgeInfoFunc)Marshal.GetDelegateForFunctionPointer(pGetPrinterCartridgeInfo, typeof(GetPrinterCartridgeInfoFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetPrinterCartridgeInfo(DeviceID, ref pInserted, ref pCartridgeID);
-            return DeviceId;
+            return GetPrinterCartridgeInfo(DeviceID, ref pInserted, ref pCartridgeID);
         }
 
         public int GetDeviceFeature(int DeviceID, int FeatureID, IntPtr lpReturnedBuffer, int BufferSize)
@@ -1332,9 +1216,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetDeviceFeature = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceFeature@@YGHKKPAXK@Z"));
             GetDeviceFeatureFunc GetDeviceFeature = (GetDeviceFeatureFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceFeature, typeof(GetDeviceFeatureFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetDeviceFeature(DeviceID, FeatureID, lpReturnedBuffer, BufferSize);
-            return DeviceId;
+            return GetDeviceFeature(DeviceID, FeatureID, lpReturnedBuffer, BufferSize);
         }
 
         public int GetDeviceFeature(int DeviceID, int FeatureID, ref int lpReturnedBuffer, int BufferSize)
@@ -1347,9 +1229,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetDeviceFeature = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceFeature@@YGHKKPAXK@Z"));
             GetDeviceFeatureIntFunc GetDeviceFeature = (GetDeviceFeatureIntFunc)Marshal.GetDelegateForFunctionPointer(pGetDeviceFeature, typeof(GetDeviceFeatureIntFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetDeviceFeature(DeviceID, FeatureID, ref lpReturnedBuffer, BufferSize);
-            return DeviceId;
+            return GetDeviceFeature(DeviceID, FeatureID, ref lpReturnedBuffer, BufferSize);
         }
 
 
@@ -1364,9 +1244,7 @@ namespace Eldalix.VisionAPI
             IntPtr pDisableDownstreamImage = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?DisableDownStreamImage@@YGHKK@Z"));
             DisableDownstreamImageFunc DisableDownstreamImage = (DisableDownstreamImageFunc)Marshal.GetDelegateForFunctionPointer(pDisableDownstreamImage, typeof(DisableDownstreamImageFunc));
 
-            int DeviceId = 0;
-            DeviceId = DisableDownstreamImage(DeviceID, DocID);
-            return DeviceId;
+            return DisableDownstreamImage(DeviceID, DocID);
         }
 
         public int GetFullPocketStatus(int DeviceID, IntPtr pStatus, int bWarning)
@@ -1379,9 +1257,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetFullPocketStatus = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetFullPocketStatus@@YGHKPAKH@Z"));
             GetFullPocketStatusFunc GetFullPocketStatus = (GetFullPocketStatusFunc)Marshal.GetDelegateForFunctionPointer(pGetFullPocketStatus, typeof(GetFullPocketStatusFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetFullPocketStatus(DeviceID, pStatus, bWarning);
-            return DeviceId;
+            return GetFullPocketStatus(DeviceID, pStatus, bWarning);
         }
 
         public int GetDoubleFeedingResult(int DeviceID, int dwDocID, ref int pbDetected)
@@ -1394,9 +1270,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetDoubleFeedingResult = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDoubleFeedingResult@@YGHKKPAH@Z"));
             GetDoubleFeedingResultFunc GetDoubleFeedingResult = (GetDoubleFeedingResultFunc)Marshal.GetDelegateForFunctionPointer(pGetDoubleFeedingResult, typeof(GetDoubleFeedingResultFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetDoubleFeedingResult(DeviceID, dwDocID, ref pbDetected);
-            return DeviceId;
+            return GetDoubleFeedingResult(DeviceID, dwDocID, ref pbDetected);
         }
 
         public int SetFeedingMode(int DeviceID, int Mode)
@@ -1409,9 +1283,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetFeedingMode = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFeedingMode@@YGHKE@Z"));
             SetFeedingModeFunc SetFeedingMode = (SetFeedingModeFunc)Marshal.GetDelegateForFunctionPointer(pSetFeedingMode, typeof(SetFeedingModeFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetFeedingMode(DeviceID, Mode);
-            return DeviceId;
+            return SetFeedingMode(DeviceID, Mode);
         }
 
         public int GetVirtualEndorsementAreaProperty(int DeviceID, int AreaID, int PropID, IntPtr pData)
@@ -1424,9 +1296,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetVirtualEndorsementAreaProperty = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetVirtualEndorsementAreaProperty@@YGHKKKPAX@Z"));
             GetVirtualEndorsementAreaPropertyFunc GetVirtualEndorsementAreaProperty = (GetVirtualEndorsementAreaPropertyFunc)Marshal.GetDelegateForFunctionPointer(pGetVirtualEndorsementAreaProperty, typeof(GetVirtualEndorsementAreaPropertyFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, pData);
-            return DeviceId;
+            return GetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, pData);
         }
 
         public int SetVirtualEndorsementAreaProperty(int DeviceID, int AreaID, int PropID, IntPtr pData)
@@ -1439,9 +1309,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetVirtualEndorsementAreaProperty = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetVirtualEndorsementAreaProperty@@YGHKKKPAX@Z"));
             SetVirtualEndorsementAreaPropertyFunc SetVirtualEndorsementAreaProperty = (SetVirtualEndorsementAreaPropertyFunc)Marshal.GetDelegateForFunctionPointer(pSetVirtualEndorsementAreaProperty, typeof(SetVirtualEndorsementAreaPropertyFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, pData);
-            return DeviceId;
+            return SetVirtualEndorsementAreaProperty(DeviceID, AreaID, PropID, pData);
         }
 
         public int SetVirtualEndorsement(int DeviceID, int AreaID, IntPtr sText, IntPtr sBmpPath, int BmpSrcType)
@@ -1453,9 +1321,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSetVirtualEndorsement = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetVirtualEndorsement@@YGHKKPAD0K@Z"));
             SetVirtualEndorsementFunc SetVirtualEndorsement = (SetVirtualEndorsementFunc)Marshal.GetDelegateForFunctionPointer(pSetVirtualEndorsement, typeof(SetVirtualEndorsementFunc));
-            int DeviceId = 0;
-            DeviceId = SetVirtualEndorsement(DeviceID, AreaID, sText, sBmpPath, BmpSrcType);
-            return DeviceId;
+            return SetVirtualEndorsement(DeviceID, AreaID, sText, sBmpPath, BmpSrcType);
         }
 
         public int VApiGetDeviceList(IntPtr pDevList, int Length, ref int DetectedDevices)
@@ -1468,9 +1334,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiGetDeviceList = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetDeviceList@@YGKPAU_DeviceListStruct@@KPAK@Z"));
             VApiGetDeviceListFunc VApiGetDeviceList = (VApiGetDeviceListFunc)Marshal.GetDelegateForFunctionPointer(pVApiGetDeviceList, typeof(VApiGetDeviceListFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiGetDeviceList(pDevList, Length, ref DetectedDevices);
-            return DeviceId;
+            return VApiGetDeviceList(pDevList, Length, ref DetectedDevices);
         }
 
         public int VApiSelectDevice(IntPtr SerialNumber, int DeviceType)
@@ -1483,9 +1347,7 @@ namespace Eldalix.VisionAPI
             IntPtr pVApiSelectDevice = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiSelectDevice@@YGKPADK@Z"));
             VApiSelectDeviceFunc VApiSelectDevice = (VApiSelectDeviceFunc)Marshal.GetDelegateForFunctionPointer(pVApiSelectDevice, typeof(VApiSelectDeviceFunc));
 
-            int DeviceId = 0;
-            DeviceId = VApiSelectDevice(SerialNumber, DeviceType);
-            return DeviceId;
+            return VApiSelectDevice(SerialNumber, DeviceType);
         }
 
         public int SetDocProcessingParam(int DeviceID, int DocType, int Parameter, ref int pValue, int Length)
@@ -1498,9 +1360,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetDocProcessingParam = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetDocProcessingParam@@YGHKKKPAXK@Z"));
             SetDocProcessingParamFunc SetDocProcessingParam = (SetDocProcessingParamFunc)Marshal.GetDelegateForFunctionPointer(pSetDocProcessingParam, typeof(SetDocProcessingParamFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetDocProcessingParam(DeviceID, DocType, Parameter, ref pValue, Length);
-            return DeviceId;
+            return SetDocProcessingParam(DeviceID, DocType, Parameter, ref pValue, Length);
         }
 
         public int SetExtendedParameter(int DeviceID, uint ParamID, ref int pData, uint Length)
@@ -1513,9 +1373,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetExtendedParameter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetExtendedParameter@@YGHKIPAXI@Z"));
             SetExtendedParameterFunc SetExtendedParameter = (SetExtendedParameterFunc)Marshal.GetDelegateForFunctionPointer(pSetExtendedParameter, typeof(SetExtendedParameterFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetExtendedParameter(DeviceID, ParamID, ref pData, Length);
-            return DeviceId;
+            return SetExtendedParameter(DeviceID, ParamID, ref pData, Length);
         }
 
         public int GetExtendedParameter(int DeviceID, int ParamID, ref int ParamType, ref int DataValue, ref int DataLength)
@@ -1528,9 +1386,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetExtendedParameter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetExtendedParameter@@YGHKIPAIPAX0@Z"));
             GetExtendedParameterFunc GetExtendedParameter = (GetExtendedParameterFunc)Marshal.GetDelegateForFunctionPointer(pGetExtendedParameter, typeof(GetExtendedParameterFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetExtendedParameter(DeviceID, ParamID, ref ParamType, ref DataValue, ref DataLength);
-            return DeviceId;
+            return GetExtendedParameter(DeviceID, ParamID, ref ParamType, ref DataValue, ref DataLength);
         }
 
         public int Rs232SetBaud(int DeviceID, int Baudrate)
@@ -1543,9 +1399,7 @@ namespace Eldalix.VisionAPI
             IntPtr pRs232SetBaud = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232SetBaud@@YGHKI@Z"));
             Rs232SetBaudFunc Rs232SetBaud = (Rs232SetBaudFunc)Marshal.GetDelegateForFunctionPointer(pRs232SetBaud, typeof(Rs232SetBaudFunc));
 
-            int DeviceId = 0;
-            DeviceId = Rs232SetBaud(DeviceID, Baudrate);
-            return DeviceId;
+            return Rs232SetBaud(DeviceID, Baudrate);
         }
 
         public int Rs232Write(int DeviceID, int pBuffer, int Len)
@@ -1558,9 +1412,7 @@ namespace Eldalix.VisionAPI
             IntPtr pRs232Write = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232Write@@YGHKPAEE@Z"));
             Rs232WriteFunc Rs232Write = (Rs232WriteFunc)Marshal.GetDelegateForFunctionPointer(pRs232Write, typeof(Rs232WriteFunc));
 
-            int DeviceId = 0;
-            DeviceId = Rs232Write(DeviceID, pBuffer, Len);
-            return DeviceId;
+            return Rs232Write(DeviceID, pBuffer, Len);
         }
 
         public int Rs232GetLen(int DeviceID, int pLen)
@@ -1573,9 +1425,7 @@ namespace Eldalix.VisionAPI
             IntPtr pRs232GetLen = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232GetLen@@YGHKPAE@Z"));
             Rs232GetLenFunc Rs232GetLen = (Rs232GetLenFunc)Marshal.GetDelegateForFunctionPointer(pRs232GetLen, typeof(Rs232GetLenFunc));
 
-            int DeviceId = 0;
-            DeviceId = Rs232GetLen(DeviceID, pLen);
-            return DeviceId;
+            return Rs232GetLen(DeviceID, pLen);
         }
 
         public int Rs232Read(int DeviceID, IntPtr pBuffer, int Len)
@@ -1588,9 +1438,7 @@ namespace Eldalix.VisionAPI
             IntPtr pRs232Read = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232Read@@YGHKPAEE@Z"));
             Rs232ReadFunc Rs232Read = (Rs232ReadFunc)Marshal.GetDelegateForFunctionPointer(pRs232Read, typeof(Rs232ReadFunc));
 
-            int DeviceId = 0;
-            DeviceId = Rs232Read(DeviceID, pBuffer, Len);
-            return DeviceId;
+            return Rs232Read(DeviceID, pBuffer, Len);
         }
 
         public int SetIQAParameter(int DeviceID, uint ImageNumber, int Test, int Parameter, int Value)
@@ -1603,9 +1451,7 @@ namespace Eldalix.VisionAPI
             IntPtr pSetIQAParameter = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetIQAParameter@@YGHKIKKH@Z"));
             SetIQAParameterFunc SetIQAParameter = (SetIQAParameterFunc)Marshal.GetDelegateForFunctionPointer(pSetIQAParameter, typeof(SetIQAParameterFunc));
 
-            int DeviceId = 0;
-            DeviceId = SetIQAParameter(DeviceID, ImageNumber, Test, Parameter, Value);
-            return DeviceId;
+            return SetIQAParameter(DeviceID, ImageNumber, Test, Parameter, Value);
         }
 
         public int GetIQAResults(int DeviceID, int DocID, uint ImageNumber, int Test, ref int Value)
@@ -1618,9 +1464,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetIQAResults = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQAResults@@YGHKKIKPAH@Z"));
             GetIQAResultsFunc GetIQAResults = (GetIQAResultsFunc)Marshal.GetDelegateForFunctionPointer(pGetIQAResults, typeof(GetIQAResultsFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetIQAResults(DeviceID, DocID, ImageNumber, Test, ref Value);
-            return DeviceId;
+            return GetIQAResults(DeviceID, DocID, ImageNumber, Test, ref Value);
         }
 
         public int GetIQAValues(int DeviceID, int DocID, uint ImageNumber, int Parameter, ref int Value)
@@ -1633,9 +1477,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetIQAValues = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQAValues@@YGHKKIKPAH@Z"));
             GetIQAValuesFunc GetIQAValues = (GetIQAValuesFunc)Marshal.GetDelegateForFunctionPointer(pGetIQAValues, typeof(GetIQAValuesFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetIQAValues(DeviceID, DocID, ImageNumber, Parameter, ref Value);
-            return DeviceId;
+            return GetIQAValues(DeviceID, DocID, ImageNumber, Parameter, ref Value);
         }
 
         public int GetIQALastError(int DeviceID, ref int Error)
@@ -1648,9 +1490,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetIQALastError = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQALastError@@YGHKPAH@Z"));
             GetIQALastErrorFunc GetIQALastError = (GetIQALastErrorFunc)Marshal.GetDelegateForFunctionPointer(pGetIQALastError, typeof(GetIQALastErrorFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetIQALastError(DeviceID, ref Error);
-            return DeviceId;
+            return GetIQALastError(DeviceID, ref Error);
         }
 
         public int GetIQALastErrorString(int DeviceID, IntPtr ErrorString, int MaxErrorStringLen)
@@ -1663,9 +1503,7 @@ namespace Eldalix.VisionAPI
             IntPtr pGetIQALastErrorString = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQALastErrorString@@YGHKPADK@Z"));
             GetIQALastErrorStringFunc GetIQALastErrorString = (GetIQALastErrorStringFunc)Marshal.GetDelegateForFunctionPointer(pGetIQALastErrorString, typeof(GetIQALastErrorStringFunc));
 
-            int DeviceId = 0;
-            DeviceId = GetIQALastErrorString(DeviceID, ErrorString, MaxErrorStringLen);
-            return DeviceId;
+            return GetIQALastErrorString(DeviceID, ErrorString, MaxErrorStringLen);
         }
 
         public int ProcessPage(int DeviceID, IntPtr pBmp, IntPtr PDFFileName)
@@ -1677,9 +1515,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pProcessPage = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ProcessPage@@YGHKPAEPAD@Z"));
             ProcessPageFunc ProcessPage = (ProcessPageFunc)Marshal.GetDelegateForFunctionPointer(pProcessPage, typeof(ProcessPageFunc));
-            int DeviceId = 0;
-            DeviceId = ProcessPage(DeviceID, pBmp, PDFFileName);
-            return DeviceId;
+            return ProcessPage(DeviceID, pBmp, PDFFileName);
         }
 
         public int SetFrankingMode(int DeviceID, int Enable, int SmartFranking)
@@ -1691,9 +1527,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSetFrankingMode = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFrankingMode@@YGHKHH@Z"));
             SetFrankingModeFunc SetFrankingMode = (SetFrankingModeFunc)Marshal.GetDelegateForFunctionPointer(pSetFrankingMode, typeof(SetFrankingModeFunc));
-            int DeviceId = 0;
-            DeviceId = SetFrankingMode(DeviceID, Enable, SmartFranking);
-            return DeviceId;
+            return SetFrankingMode(DeviceID, Enable, SmartFranking);
         }
 
         public int SetPrinterParam(int DeviceID, int GroupID, int ParamID, IntPtr ParamData, int DataLength)
@@ -1705,9 +1539,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSetPrinterParam = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetPrinterParam@@YGHKKKPAXK@Z"));
             SetPrinterParamFunc SetPrinterParam = (SetPrinterParamFunc)Marshal.GetDelegateForFunctionPointer(pSetPrinterParam, typeof(SetPrinterParamFunc));
-            int DeviceId = 0;
-            DeviceId = SetPrinterParam((uint) DeviceID, (uint)GroupID, (uint)ParamID, ParamData, (uint) DataLength);
-            return DeviceId;
+            return SetPrinterParam((uint) DeviceID, (uint)GroupID, (uint)ParamID, ParamData, (uint) DataLength);
         }
 
         public int SendPrinterData(int DeviceID, int Head, Font PrintFont, string printText, int TextPosition, string imagePath, int imagePosition, int ImgSrcType)
@@ -1718,7 +1550,7 @@ namespace Eldalix.VisionAPI
             }
             IntPtr pSendPrinterData = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SendPrinterData@@YGHKKUtagLOGFONTA@@PADK1KK@Z"));
             SendPrinterDataMemImageFunc SendPrinterData = (SendPrinterDataMemImageFunc)Marshal.GetDelegateForFunctionPointer(pSendPrinterData, typeof(SendPrinterDataMemImageFunc));
-            int DeviceId = 0;
+            int result = 0;
             tagLOGFONTW nativeFont = new tagLOGFONTW();
             IntPtr nativeFontAsIntPtr = (IntPtr)Marshal.AllocHGlobal(Marshal.SizeOf(nativeFont));
             object logFont = nativeFont;
@@ -1727,21 +1559,21 @@ namespace Eldalix.VisionAPI
             IntPtr PrintText = Marshal.StringToHGlobalAnsi(printText);
             if (imagePath.Trim() == "")
             {
-                DeviceId = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, IntPtr.Zero, 0, (uint)ImgSrcType);
+                result = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, IntPtr.Zero, 0, (uint)ImgSrcType);
             }
             else
             {
                 IntPtr ImagePath = Marshal.StringToHGlobalAnsi(imagePath);
-                DeviceId = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, ImagePath, (uint)imagePosition, (uint)ImgSrcType);
+                result = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, ImagePath, (uint)imagePosition, (uint)ImgSrcType);
             }
-            return DeviceId;
+            return result;
         }
 
 
 
         public int SetTimeLeds(uint DeviceID, byte[] data)
         {
-            int DeviceId = 0;
+            int result = 0;
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
             {
@@ -1754,19 +1586,19 @@ namespace Eldalix.VisionAPI
             try
             {
                 Marshal.Copy(data, 0, pData, data.Length);
-                DeviceId = SetTimeLeds(DeviceID, pData, (uint)data.Length);
+                result = SetTimeLeds(DeviceID, pData, (uint)data.Length);
             }
             finally
             {
                 Marshal.FreeHGlobal(pData);
             }
 
-            return DeviceId;
+            return result;
         }
 
         public int ImageCalibration(uint DeviceID)
         {
-            int DeviceId = 0;
+            int result = 0;
             Trace.WriteLine(BuildLogLineEntry((int)LogHelpers.LogLevel.verbose, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             if (hmod == IntPtr.Zero)
             {
@@ -1777,13 +1609,13 @@ namespace Eldalix.VisionAPI
 
             try
             {
-                DeviceId = ImageCalibration(DeviceID);
+                result = ImageCalibration(DeviceID);
             }
             finally
             {
             }
 
-            return DeviceId;
+            return result;
         }
 
         
