@@ -344,8 +344,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(5);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 6:
@@ -358,8 +358,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(6);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 7:
@@ -457,8 +457,8 @@ namespace Eldalix.VisionAPI
 							arrayvalues.Add(7);
 							arrayvalues.Add(eventargs0);
 							System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodInfo.GetCurrentMethod().Name) + "Raising event.");
-							Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-							deviceconnectedthread.Start(arrayvalues);
+							Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+							eventthread.Start(arrayvalues);
 						}
 					}
 					break;
@@ -468,10 +468,10 @@ namespace Eldalix.VisionAPI
 						VisionXAPISnippetsReadyEventArgs eventargs0 = new VisionXAPISnippetsReadyEventArgs();
 						SnippetImagesStruct theimages = new SnippetImagesStruct();
 						NativeImagesStruct nativeimagesStruct = new NativeImagesStruct();
-						NativeSnippetCompressedImages nativesnipperstoredimages = new NativeSnippetCompressedImages();
+						NativeSnippetCompressedImages nativesnippetcompressedimages = new NativeSnippetCompressedImages();
 
 						nativeimagesStruct = (NativeImagesStruct)Marshal.PtrToStructure(new IntPtr(data), typeof(NativeImagesStruct));
-						nativesnipperstoredimages = (NativeSnippetCompressedImages)Marshal.PtrToStructure((IntPtr)nativeimagesStruct.Images, typeof(NativeSnippetCompressedImages));
+						nativesnippetcompressedimages = (NativeSnippetCompressedImages)Marshal.PtrToStructure((IntPtr)nativeimagesStruct.Images, typeof(NativeSnippetCompressedImages));
 						theimages.SetDocNumber(nativeimagesStruct.DocNumber);
 						if (nativeimagesStruct.SnippetFront == 1)
 						{
@@ -491,101 +491,101 @@ namespace Eldalix.VisionAPI
 						byte[] snippet7;
 						byte[] snippet8;
 						byte[] snippet9;
-		 				if (nativesnipperstoredimages.images[0].BufferLen != 0)
+		 				if (nativesnippetcompressedimages.images[0].BufferLen != 0)
 						{
-							snippet0 = new byte[nativesnipperstoredimages.images[0].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[0].pBuffer);
-							Marshal.Copy(p1, snippet0, 0, nativesnipperstoredimages.images[0].BufferLen);
+							snippet0 = new byte[nativesnippetcompressedimages.images[0].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[0].pBuffer);
+							Marshal.Copy(p1, snippet0, 0, nativesnippetcompressedimages.images[0].BufferLen);
 						}
 						else
 						{
 							snippet0 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[1].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[1].BufferLen != 0)
 						{
-							snippet1 = new byte[nativesnipperstoredimages.images[1].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[1].pBuffer);
-							Marshal.Copy(p1, snippet1, 0, nativesnipperstoredimages.images[1].BufferLen);
+							snippet1 = new byte[nativesnippetcompressedimages.images[1].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[1].pBuffer);
+							Marshal.Copy(p1, snippet1, 0, nativesnippetcompressedimages.images[1].BufferLen);
 						}
 						else
 						{
 							snippet1 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[2].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[2].BufferLen != 0)
 						{
-							snippet2 = new byte[nativesnipperstoredimages.images[2].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[2].pBuffer);
-							Marshal.Copy(p1, snippet2, 0, nativesnipperstoredimages.images[2].BufferLen);
+							snippet2 = new byte[nativesnippetcompressedimages.images[2].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[2].pBuffer);
+							Marshal.Copy(p1, snippet2, 0, nativesnippetcompressedimages.images[2].BufferLen);
 						}
 						else
 						{
 							snippet2 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[3].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[3].BufferLen != 0)
 						{
-							snippet3 = new byte[nativesnipperstoredimages.images[3].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[3].pBuffer);
-							Marshal.Copy(p1, snippet3, 0, nativesnipperstoredimages.images[3].BufferLen);
+							snippet3 = new byte[nativesnippetcompressedimages.images[3].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[3].pBuffer);
+							Marshal.Copy(p1, snippet3, 0, nativesnippetcompressedimages.images[3].BufferLen);
 						}
 						else
 						{
 							snippet3 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[4].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[4].BufferLen != 0)
 						{
-							snippet4 = new byte[nativesnipperstoredimages.images[4].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[4].pBuffer);
-							Marshal.Copy(p1, snippet4, 0, nativesnipperstoredimages.images[4].BufferLen);
+							snippet4 = new byte[nativesnippetcompressedimages.images[4].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[4].pBuffer);
+							Marshal.Copy(p1, snippet4, 0, nativesnippetcompressedimages.images[4].BufferLen);
 						}
 						else
 						{
 							snippet4 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[5].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[5].BufferLen != 0)
 						{
-							snippet5 = new byte[nativesnipperstoredimages.images[5].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[5].pBuffer);
-							Marshal.Copy(p1, snippet5, 0, nativesnipperstoredimages.images[5].BufferLen);
+							snippet5 = new byte[nativesnippetcompressedimages.images[5].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[5].pBuffer);
+							Marshal.Copy(p1, snippet5, 0, nativesnippetcompressedimages.images[5].BufferLen);
 						}
 						else
 						{
 							snippet5 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[6].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[6].BufferLen != 0)
 						{
-							snippet6 = new byte[nativesnipperstoredimages.images[6].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[6].pBuffer);
-							Marshal.Copy(p1, snippet6, 0, nativesnipperstoredimages.images[6].BufferLen);
+							snippet6 = new byte[nativesnippetcompressedimages.images[6].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[6].pBuffer);
+							Marshal.Copy(p1, snippet6, 0, nativesnippetcompressedimages.images[6].BufferLen);
 						}
 						else
 						{
 							snippet6 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[7].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[7].BufferLen != 0)
 						{
-							snippet7 = new byte[nativesnipperstoredimages.images[7].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[7].pBuffer);
-							Marshal.Copy(p1, snippet7, 0, nativesnipperstoredimages.images[7].BufferLen);
+							snippet7 = new byte[nativesnippetcompressedimages.images[7].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[7].pBuffer);
+							Marshal.Copy(p1, snippet7, 0, nativesnippetcompressedimages.images[7].BufferLen);
 						}
 						else
 						{
 							snippet7 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[8].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[8].BufferLen != 0)
 						{
-							snippet8 = new byte[nativesnipperstoredimages.images[8].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[8].pBuffer);
-							Marshal.Copy(p1, snippet8, 0, nativesnipperstoredimages.images[8].BufferLen);
+							snippet8 = new byte[nativesnippetcompressedimages.images[8].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[8].pBuffer);
+							Marshal.Copy(p1, snippet8, 0, nativesnippetcompressedimages.images[8].BufferLen);
 						}
 						else
 						{
 							snippet8 = new byte[0];
 						}
-						if (nativesnipperstoredimages.images[9].BufferLen != 0)
+						if (nativesnippetcompressedimages.images[9].BufferLen != 0)
 						{
-							snippet9 = new byte[nativesnipperstoredimages.images[9].BufferLen];
-							IntPtr p1 = new IntPtr(nativesnipperstoredimages.images[9].pBuffer);
-							Marshal.Copy(p1, snippet9, 0, nativesnipperstoredimages.images[9].BufferLen);
+							snippet9 = new byte[nativesnippetcompressedimages.images[9].BufferLen];
+							IntPtr p1 = new IntPtr(nativesnippetcompressedimages.images[9].pBuffer);
+							Marshal.Copy(p1, snippet9, 0, nativesnippetcompressedimages.images[9].BufferLen);
 						}
 						else
 						{
@@ -607,8 +607,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(8);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 9:
@@ -619,8 +619,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(9);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 10:
@@ -638,8 +638,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(10);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 11:
@@ -650,8 +650,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(11);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 				case 12:
@@ -730,8 +730,8 @@ namespace Eldalix.VisionAPI
 						ArrayList arrayvalues = new ArrayList();
 						arrayvalues.Add(13);
 						arrayvalues.Add(eventargs0);
-						Thread deviceconnectedthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
-						deviceconnectedthread.Start(arrayvalues);
+						Thread eventthread = new Thread(new ParameterizedThreadStart(RaiseApiEventThread));
+						eventthread.Start(arrayvalues);
 					}
 					break;
 			}
