@@ -237,7 +237,11 @@ namespace libdocprocsharp
 		{
 			lock (lockObj)
 			{
+				if (documentProcessor != this)
+					return;
 				Interop.DPCloseHandle((IntPtr) Handle);
+				documentProcessor = null;
+				System.Threading.Interlocked.Decrement(ref count);
 			}
 		}
 		#endregion
