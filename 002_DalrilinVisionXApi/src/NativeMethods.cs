@@ -1048,11 +1048,13 @@ namespace Eldalix.VisionAPI
 
             if (result == 0)
             {
+                Marshal.FreeHGlobal(ptrVal);
                 return false;
             }
             else
             {
                 tempVal = Marshal.ReadInt32(ptrVal);
+                Marshal.FreeHGlobal(ptrVal);
                 return tempVal != FALSE;
              }
 
@@ -1565,7 +1567,10 @@ namespace Eldalix.VisionAPI
             {
                 IntPtr ImagePath = Marshal.StringToHGlobalAnsi(imagePath);
                 result = SendPrinterData((uint)DeviceID, (uint)Head, nativeFont, PrintText, (uint)TextPosition, ImagePath, (uint)imagePosition, (uint)ImgSrcType);
+                Marshal.FreeHGlobal(ImagePath);
             }
+            Marshal.FreeHGlobal(PrintText);
+            Marshal.FreeHGlobal(nativeFontAsIntPtr);
             return result;
         }
 

@@ -1588,6 +1588,7 @@ namespace Eldalix.VisionAPI
 			{
 				paramsout = null;
 			}
+			Marshal.FreeHGlobal(intptrstruct);
 			return paramsout;
 			
 		}
@@ -1652,6 +1653,7 @@ namespace Eldalix.VisionAPI
 			{
 				micrline = Marshal.PtrToStringAnsi(pmicrline);
 			}
+			Marshal.FreeHGlobal(pmicrline);
 			return micrline;
 		}
 
@@ -1666,6 +1668,7 @@ namespace Eldalix.VisionAPI
 			{
 				micrline = Marshal.PtrToStringAnsi(pmicrline);
 			}
+			Marshal.FreeHGlobal(pmicrline);
 			return micrline;
 		}
 
@@ -1681,6 +1684,7 @@ namespace Eldalix.VisionAPI
 				apiversion = Marshal.PtrToStringAnsi(papiversion);
 			}
 
+			Marshal.FreeHGlobal(papiversion);
 			return apiversion;
 		}
 
@@ -1695,6 +1699,7 @@ namespace Eldalix.VisionAPI
 			{
 				apiversion = Marshal.PtrToStringAnsi(papiversion);
 			}
+			Marshal.FreeHGlobal(papiversion);
 			return apiversion;
 		}
 		
@@ -1709,6 +1714,7 @@ namespace Eldalix.VisionAPI
 			{
 				driversion = Marshal.PtrToStringAnsi(pdriversion);
 			}
+			Marshal.FreeHGlobal(pdriversion);
 			return driversion;
 		}
 		
@@ -1722,6 +1728,7 @@ namespace Eldalix.VisionAPI
 			{
 				fvversion = Marshal.PtrToStringAnsi(pfwversion);
 			}
+			Marshal.FreeHGlobal(pfwversion);
 			return fvversion;
 		}
 		
@@ -1746,6 +1753,7 @@ namespace Eldalix.VisionAPI
 			{
 				errstring = Marshal.PtrToStringAnsi(perrstring);
 			}
+			Marshal.FreeHGlobal(perrstring);
 			return errstring;
 		}
 		
@@ -1770,6 +1778,7 @@ namespace Eldalix.VisionAPI
 			{
 				errstring = Marshal.PtrToStringAnsi(perrstring);
 			}
+			Marshal.FreeHGlobal(perrstring);
 			return errstring;
 		}
 
@@ -1793,6 +1802,7 @@ namespace Eldalix.VisionAPI
 			{
 				errstring = Marshal.PtrToStringAnsi(perrstring);
 			}
+			Marshal.FreeHGlobal(perrstring);
 			return errstring;
 		}
 		
@@ -1816,6 +1826,7 @@ namespace Eldalix.VisionAPI
 			{
 				errstring = Marshal.PtrToStringAnsi(perrstring);
 			}
+			Marshal.FreeHGlobal(perrstring);
 			return errstring;
 		}
 		
@@ -1842,6 +1853,7 @@ namespace Eldalix.VisionAPI
 			{
 				errstring = Marshal.PtrToStringAnsi(perrstring);
 			}
+			Marshal.FreeHGlobal(perrstring);
 			return errstring;
 		}
 
@@ -1868,6 +1880,7 @@ namespace Eldalix.VisionAPI
 			{
 				sernum = Marshal.PtrToStringAnsi(psernum);
 			}
+			Marshal.FreeHGlobal(psernum);
 			return sernum;
 		}
 		
@@ -1890,6 +1903,7 @@ namespace Eldalix.VisionAPI
 			{
 				curstate = Marshal.PtrToStringAnsi(pcurstate);
 			}
+			Marshal.FreeHGlobal(pcurstate);
 			return curstate;
 		}
 		
@@ -1931,7 +1945,7 @@ namespace Eldalix.VisionAPI
 				aparameter.Unit = naparameter.Unit;
 				aparameter.Value = naparameter.Value;
 			}
-		
+			Marshal.FreeHGlobal(intptrstruct);
 			return aparameter;
 		}
 		
@@ -1959,6 +1973,7 @@ namespace Eldalix.VisionAPI
 			{
 				theline = Marshal.PtrToStringAnsi(pTheLine);
 			}
+			Marshal.FreeHGlobal(pTheLine);
 			return theline;
 		}
 		
@@ -2047,6 +2062,7 @@ namespace Eldalix.VisionAPI
 			{
 				ver = Marshal.PtrToStringAnsi(pver);
 			}
+			Marshal.FreeHGlobal(pver);
 			return ver;
 		}
 		
@@ -2067,6 +2083,7 @@ namespace Eldalix.VisionAPI
 			{
 				emessage = Marshal.PtrToStringAnsi(pmessage);
 			}
+			Marshal.FreeHGlobal(pmessage);
 			return emessage;
 		}
 		
@@ -2089,6 +2106,7 @@ namespace Eldalix.VisionAPI
 			{
 				magresults = Marshal.PtrToStringAnsi(pszMagCardResult);
 			}
+			Marshal.FreeHGlobal(pszMagCardResult);
 			return magresults;
 		}
 		
@@ -2339,6 +2357,7 @@ namespace Eldalix.VisionAPI
 			{
 				nativedevicelist = (NativeDeviceList)Marshal.PtrToStructure(pnativedevicelist, typeof(NativeDeviceList));
 			}
+			Marshal.FreeHGlobal(pnativedevicelist);
 			return nativedevicelist;
 		}
 
@@ -2346,6 +2365,7 @@ namespace Eldalix.VisionAPI
 		{
 			IntPtr pchar = Marshal.StringToHGlobalAnsi(serialnumber);
 			int ireturn = nativeMethods.VApiSelectDevice(pchar, devicetype);
+			Marshal.FreeHGlobal(pchar);
 			return ireturn;
 		}
 
@@ -2425,6 +2445,7 @@ namespace Eldalix.VisionAPI
 					{
 						szValue = Marshal.PtrToStringAnsi(pszValue);
 					}
+					Marshal.FreeHGlobal(pszValue);
 					return szValue;
 				case DeviceFeature.DeviceType:
 				case DeviceFeature.Dpm:
@@ -2486,8 +2507,8 @@ namespace Eldalix.VisionAPI
 						return "False";
 					}
 			}
-			// Should never reach here unless the device doesn't have the feature.
-			return "";
+			// Reached when a numeric feature reads zero.
+			return "0";
 		}
 		
 		public byte[] VxApiRs232Read(int DeviceID, int length)
@@ -2503,13 +2524,14 @@ namespace Eldalix.VisionAPI
 			}
 			else
 			{
+				Marshal.FreeHGlobal(pbuffer);
 				return by;
 			}
 		}
 		
 		public Int32 VxApiRs232Write(int DeviceID, int pBuffer, int Len)
 		{
-			Int32 ireturn = nativeMethods.Rs232Write(activehandle, pBuffer, Len);
+			Int32 ireturn = nativeMethods.Rs232Write(DeviceID, pBuffer, Len);
 			return ireturn;
 		}
 		
@@ -2528,6 +2550,7 @@ namespace Eldalix.VisionAPI
 			}
 			else
 			{
+				Marshal.FreeHGlobal(pBuffer);
 				byte[] bzyxw = new byte[0];
 				return bzyxw;
 			}
@@ -2537,14 +2560,18 @@ namespace Eldalix.VisionAPI
 		{
 			try
 			{
-				System.IO.FileStream f1 = new System.IO.FileStream(IDCardFile, System.IO.FileMode.Open);
-				byte[] fileStream = new byte[f1.Length];
-				f1.Read(fileStream, 0, (Int32)f1.Length);
-				f1.Close();
+				byte[] fileStream;
+				using (System.IO.FileStream f1 = new System.IO.FileStream(IDCardFile, System.IO.FileMode.Open))
+				{
+					fileStream = new byte[f1.Length];
+					f1.Read(fileStream, 0, (Int32)f1.Length);
+					f1.Close();
+				}
 
 				IntPtr pBuffer = Marshal.AllocHGlobal(fileStream.Length);
 				Marshal.Copy(fileStream, 0, pBuffer, fileStream.Length);
 				Int32 iApiCode = nativeMethods.UpgradeIDCard(DeviceID, pBuffer, fileStream.Length);
+				Marshal.FreeHGlobal(pBuffer);
 				return iApiCode;
 			}
 			catch
@@ -2614,6 +2641,7 @@ namespace Eldalix.VisionAPI
 			{
 				thelasterror = Marshal.PtrToStringAnsi(pTheLasterror);
 			}
+			Marshal.FreeHGlobal(pTheLasterror);
 			return thelasterror;
 		}
 
@@ -2631,6 +2659,7 @@ namespace Eldalix.VisionAPI
 			IntPtr pValue = Marshal.AllocHGlobal(sizeof(UInt32));
 			Marshal.WriteInt32(pValue, (int)iValue);
 			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)Property, pValue);
+			Marshal.FreeHGlobal(pValue);
 			return iReturn;
 		}
 
@@ -2646,6 +2675,7 @@ namespace Eldalix.VisionAPI
 			Marshal.StructureToPtr(rEndorsementRectangle, pEndorsementRectangle, false);
 
 			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Rectangle, pEndorsementRectangle);
+			Marshal.FreeHGlobal(pEndorsementRectangle);
 			return iReturn;
 
 		}
@@ -2657,6 +2687,7 @@ namespace Eldalix.VisionAPI
 			Marshal.StructureToPtr(cColor, pColor, false);
 
 			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Color, pColor);
+			Marshal.FreeHGlobal(pColor);
 			return iReturn;
 		}
 
@@ -2668,6 +2699,7 @@ namespace Eldalix.VisionAPI
 			Marshal.StructureToPtr(lfTemp, pLogFont, false);
 
 			int iReturn = nativeMethods.SetVirtualEndorsementAreaProperty(DeviceID, (int)Area, (int)VirtualEndorsementProperty.Font, pLogFont);
+			Marshal.FreeHGlobal(pLogFont);
 			return iReturn;
 		}
 
@@ -2676,6 +2708,7 @@ namespace Eldalix.VisionAPI
 			IntPtr pSetString = Marshal.StringToHGlobalAnsi((string)Text);
 
 			int iReturn = nativeMethods.SetVirtualEndorsement(DeviceID, (int)Area, pSetString, IntPtr.Zero, 0);
+			Marshal.FreeHGlobal(pSetString);
 			return iReturn;
 		}
 
@@ -2685,6 +2718,8 @@ namespace Eldalix.VisionAPI
 			IntPtr pBmp = Marshal.StringToHGlobalAnsi((string)BitmapPath);
 
 			int iReturn = nativeMethods.SetVirtualEndorsement(DeviceID, (int)Area, pSetString, pBmp, 0);
+			Marshal.FreeHGlobal(pSetString);
+			Marshal.FreeHGlobal(pBmp);
 			return iReturn;
 		}
 
@@ -2694,6 +2729,7 @@ namespace Eldalix.VisionAPI
 			IntPtr pBmp = new IntPtr(BitmapImageAddress);
 
 			int iReturn = nativeMethods.SetVirtualEndorsement(DeviceID, (int)Area, pSetString, pBmp, 1);
+			Marshal.FreeHGlobal(pSetString);
 			return iReturn;
 		}
 
@@ -2709,11 +2745,13 @@ namespace Eldalix.VisionAPI
 			{
 				Color eReturnColor = new Color();
 				cColor = (COLORREF)Marshal.PtrToStructure(pColor, typeof(COLORREF));
+				Marshal.FreeHGlobal(pColor);
 				eReturnColor = cColor.GetColor();
 				return eReturnColor;
 			}
 			else
 			{
+				Marshal.FreeHGlobal(pColor);
 				return new Color();
 			}
 		}
@@ -2729,11 +2767,13 @@ namespace Eldalix.VisionAPI
 			if (iReturn == functionsuccess)
 			{
 				Marshal.PtrToStructure(pReturnFont, lfReturnFont);
+				Marshal.FreeHGlobal(pReturnFont);
 				Font returnfont = Font.FromLogFont(lfReturnFont);
 				return returnfont;
 			}
 			else
 			{
+				Marshal.FreeHGlobal(pReturnFont);
 				return SystemFonts.DefaultFont;
 			}
 		}
@@ -2747,6 +2787,7 @@ namespace Eldalix.VisionAPI
 			{
 				iValue = (UInt32)Marshal.ReadInt32(pValue);
 			}
+			Marshal.FreeHGlobal(pValue);
 			return (VirtualEndorsementValue)iValue;
 		}
 		
@@ -2761,11 +2802,13 @@ namespace Eldalix.VisionAPI
 			if (iReturn == functionsuccess)
 			{
 				rRect = (RECT)Marshal.PtrToStructure(pRect, typeof(RECT));
+				Marshal.FreeHGlobal(pRect);
 				Rectangle rReturnRect = new Rectangle(rRect._Left, rRect._Top, rRect._Right - rRect._Left, rRect._Bottom - rRect._Top);
 				return rReturnRect;
 			}
 			else
 			{
+				Marshal.FreeHGlobal(pRect);
 				return new Rectangle();
 			}
 		}
@@ -2775,6 +2818,7 @@ namespace Eldalix.VisionAPI
 			IntPtr pointer = new IntPtr(ImageAddress);
 			IntPtr destpdfname = Marshal.StringToHGlobalAnsi(destinationpdfname);
 			Int32 ireturn = nativeMethods.ProcessPage(DeviceID, pointer, destpdfname);
+			Marshal.FreeHGlobal(destpdfname);
 
 			return ireturn;
 		}
