@@ -316,6 +316,10 @@ namespace AlmeRia
                             lstchequeScannedImageList.Add(objChequeScannedImage);
                             CurrentChequeCount += 1;
                             ClsLogging.writefile("Image End : ", ClsLogging.LogType.DigiCheckAdaptive_Process);
+                            foreach (Bitmap bitmap in bitmaps)
+                            {
+                                bitmap?.Dispose();
+                            }
                             images.Remove(docproc.cAppDocDIN);
 
                             System.Diagnostics.Debug.WriteLine("Display images: " + (DateTime.Now - startdt).TotalMilliseconds.ToString());

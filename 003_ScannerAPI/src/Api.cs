@@ -79,6 +79,7 @@ namespace AlmeRia
 
                 System.IO.StreamReader Sr = new System.IO.StreamReader(res.GetResponseStream());
                 string ResponseStr = Sr.ReadToEnd();
+                Sr.Close();
                 Result = ResponseStr;
             }
             catch (WebException ex)
@@ -92,6 +93,7 @@ namespace AlmeRia
                     HttpWebResponse errorResponse = (HttpWebResponse)ex.Response;
                     System.IO.StreamReader Sr = new System.IO.StreamReader(errorResponse.GetResponseStream());
                     string errorText = Sr.ReadToEnd();
+                    Sr.Close();
                     ClsLogging.writefile("Http Error Response : " + errorText, ClsLogging.LogType.API_Exception);
                 }
             }

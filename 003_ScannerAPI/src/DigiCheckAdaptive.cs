@@ -267,6 +267,10 @@ namespace AlmeRia
                         lstchequeScannedImageList.Add(objChequeScannedImage);
                         CurrentChequeCount++;
                         ClsLogging.writefile("Image End : ", ClsLogging.LogType.DigiCheckAdaptive_Process);
+                        foreach (Bitmap bitmap in bitmaps)
+                        {
+                            bitmap?.Dispose();
+                        }
                         images.Remove(docproc.cAppDocDIN);
                         Debug.WriteLine("Display images: " + (DateTime.Now - start).TotalMilliseconds.ToString());
                     }

@@ -358,6 +358,7 @@ namespace AlmeRia
                     if (ActivityTracker.CurrentActivity == "ChangeParameters")
                     {
                         System.Threading.Thread.Sleep(1000);
+                        Application.DoEvents();
                         if (ActivityTracker.CurrentActivity == "ChangeParameters")
                         {
                             ClsLogging.writefile("Status of scanner not updating, please refresh scanner or insert cheque properly", ClsLogging.LogType.Eldalix_Process);
@@ -368,6 +369,7 @@ namespace AlmeRia
                     if (ActivityTracker.CurrentActivity == "ScanDone")
                     {
                             System.Threading.Thread.Sleep(1000);
+                            Application.DoEvents();
                             if (ActivityTracker.CurrentActivity == "ScanDone")
                             {
                                 ClsLogging.writefile("lstInstrumentDetailsEldalix count is " + Convert.ToString(lstInstrumentDetailsEldalix.Count), ClsLogging.LogType.Eldalix_Process);
@@ -591,8 +593,11 @@ namespace AlmeRia
                 using (MemoryStream stream = new MemoryStream())
                 {
                     stream.Write(FrontImage1byteArray, 0, FrontImage1byteArray.Length);
-                    objInstrumentDetails.FrontImage = (Image)Image.FromStream(stream).Clone();               
-                    objInstrumentDetailsEldalix.frontImage = ConvertImageToByteArray(((Image)Image.FromStream(stream).Clone()));
+                    using (Image image = Image.FromStream(stream))
+                    {
+                        objInstrumentDetails.FrontImage = (Image)image.Clone();
+                        objInstrumentDetailsEldalix.frontImage = ConvertImageToByteArray(image);
+                    }
                    
                 }
             }
@@ -615,8 +620,11 @@ namespace AlmeRia
                 using (MemoryStream stream = new MemoryStream())
                 {
                     stream.Write(RearImage1byteArray, 0, RearImage1byteArray.Length);
-                    objInstrumentDetails.BackImage = (Image)Image.FromStream(stream).Clone();
-                    objInstrumentDetailsEldalix.backImage = ConvertImageToByteArray(((Image)Image.FromStream(stream).Clone()));
+                    using (Image image = Image.FromStream(stream))
+                    {
+                        objInstrumentDetails.BackImage = (Image)image.Clone();
+                        objInstrumentDetailsEldalix.backImage = ConvertImageToByteArray(image);
+                    }
                 }
             }
 
@@ -645,7 +653,9 @@ namespace AlmeRia
                     BackImg.Save(outputFolder + backImageName, System.Drawing.Imaging.ImageFormat.Jpeg);
                     Bitmap at = new Bitmap(outputFolder + backImageName);
                     objInstrumentDetailsEldalix.backImage = ConvertImageToByteArray(at);
+                    at.Dispose();
                     BackImg.Dispose();
+                    objInstrumentDetails.BackImage.Dispose();
                 }
                 else
                 {
@@ -658,6 +668,7 @@ namespace AlmeRia
                    
                     Bitmap at = new Bitmap(outputFolder + frontImageName);
                     objInstrumentDetailsEldalix.frontImage = ConvertImageToByteArray(at);
+                    at.Dispose();
                     Frontmg.Dispose();
                 }
                 else
