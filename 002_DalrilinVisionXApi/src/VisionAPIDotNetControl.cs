@@ -2565,7 +2565,6 @@ namespace Eldalix.VisionAPI
 				{
 					fileStream = new byte[f1.Length];
 					f1.Read(fileStream, 0, (Int32)f1.Length);
-					f1.Close();
 				}
 
 				IntPtr pBuffer = Marshal.AllocHGlobal(fileStream.Length);
